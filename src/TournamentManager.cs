@@ -1,0 +1,141 @@
+using System.Linq;using UnityEngine;
+using Privador;
+using System.Collections.Generic;
+
+public class TournamentManager : SingleTon<TournamentManager>
+{
+	public List<GameConsts.Enums.Players> _playersInTournamenet;
+	private bool _isTournamentFixureDisplayed;
+
+
+	int _tournamentRoundIndex = 1;
+
+	private void Start()
+	{
+		_playersInTournamenet = SingleTon<PlayersList>.Instance.GetRandomPlayers( 8, SingleTon<GameManager>.Instance.player1);
+
+		if( SingleTon<GameManager>.Instance.tournamentFixure.Count == 0 )
+		{
+			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournamenet );
+		}
+		else
+		{
+			_tournamentRoundIndex 		= SingleTon<GameManager>.Instance.tournamentFixure.Keys.Last();
+			_playersInTournamenet		= SingleTon<GameManager>.Instance.tournamentFixure.Values.Last();
+		}
+	}
+
+	private void Update()
+	{
+		if( TournamentFixureUI.Instance != null && !_isTournamentFixureDisplayed )
+		{
+			FillTournamentFixure();
+			_isTournamentFixureDisplayed = true;
+		}
+	}
+
+	public static void FillTournamentFixure()
+	{
+		foreach( KeyValuePair<int, List<GameConsts.Enums.Players>> item in SingleTon<GameManager>.Instance.tournamentFixure )
+		{
+			TournamentFixureUI.Instance.FillTournamentFixureList( item.Key, item.Value );
+		}
+	}
+
+	public void StartTournament()
+	{
+		SingleTon<GameManager>.Instance.player1 = _playersInTournamenet[0];
+		SingleTon<GameManager>.Instance.player2 = _playersInTournamenet[1];
+		
+		SingleTon<LevelManager>.Instance.StartGame();
+		
+		SingleTon<AchievementTracker>.Instance.TrackAchievement( "Right 2 Fight", false );
+		
+		HUD.Instance.ShowTournamentFixure(false);
+	}
+
+	public void FinishedTournamentFight( GameConsts.Enums.Winner winner )
+	{
+		if( winner != GameConsts.Enums.Winner.Player1)
+		{
+			Debug.Log("Lost TOURNAMENET");
+			AutoFinishTournament();
+			
+			CameraManager.Instance.SetPlayerWonState(GameManager.Instance.GetPlayerGO(GameConsts.Enums.PlayerType.Player2).transform);
+			HUD.Instance.ShowGameOver(GameConsts.Enums.GameOverState.TournamentLost);
+			return;
+		}
+	
+	
+		_playersInTournamenet = GetUpdatedPlayersList();
+
+		_tournamentRoundIndex ++;
+
+		if( _tournamentRoundIndex >= 4 )
+		{
+			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournamenet );
+
+			SingleTon<QuestManager>.Instance.DoneQuestEvent( GameConsts.Enums.QuestEventType.TournamentWin );
+			HUD.Instance.ShowGameOver(GameConsts.Enums.GameOverState.TournamentWon);
+			
+			SingleTon<AchievementTracker>.Instance.TrackAchievement( "Champion", false );
+		}
+		else
+		{
+			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournamenet );
+			
+			CameraManager.Instance.SetPlayerWonState(GameManager.Instance.GetPlayerGO(GameConsts.Enums.PlayerType.Player1).transform);
+			HUD.Instance.ShowGameOver(GameConsts.Enums.GameOverState.TournamentMatchWon);
+		}
+	}
+
+	private void AutoFinishTournament()
+	{
+			while( _tournamentRoundIndex < 4 )
+			{
+			_playersInTournamenet = GetUpdatedPlayersList( false );
+			
+			_tournamentRoundIndex ++;
+			
+			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournamenet );
+			
+			}
+	}
+
+	private List<GameConsts.Enums.Players> GetUpdatedPlayersList( bool isPlayerWon = true )
+	{
+		List<GameConsts.Enums.Players>	playersList		= new List<GameConsts.Enums.Players>();
+		
+		for( int i = 0; i < _playersInTournamenet.Count-1;i ++, i++ )
+		{
+			playersList.Add( GetRandomWinner( _playersInTournamenet[i], _playersInTournamenet[i+1] ) );
+		}
+
+		if( isPlayerWon )
+		{
+			playersList[0]					= SingleTon<GameManager>.Instance.player1;
+		}
+		else
+		{
+			if( _playersInTournamenet[0] == SingleTon<GameManager>.Instance.player1 )
+			{
+				playersList[0]				= _playersInTournamenet[1];
+			}
+			else
+			{
+				playersList[0]				= GetRandomWinner( _playersInTournamenet[0], _playersInTournamenet[1] );
+			}
+		}
+
+		return playersList;
+	}
+
+	private GameConsts.Enums.Players GetRandomWinner( GameConsts.Enums.Players player1, GameConsts.Enums.Players player2 )
+	{
+		if( Random.value < 0.5f )
+			return player1;
+
+		return player2;
+	}
+
+}

@@ -5,6 +5,7 @@ using Privador;
 using UnityEngine;
 using UnityEngine.UI;
 using Privador.GameConsts;
+using Privador.GameConsts.Enums;
 using PrivadorPlugin;
 using UnityEngine.EventSystems;
 using Privador.GooglePlayIAP;

@@ -167,7 +167,7 @@ public class GameOverScreen : UIScreen {
     {
         // Arcade leaves at once. Other modes ask for confirmation first, then request an
         // interstitial after the load.
-        if (SingleTon<GameManager>.Instance.gameType == GameManager.GameType.Arcade)
+        if (SingleTon<GameManager>.Instance.gameType == Enums.GameType.Arcade)
             SingleTon<GameManager>.Instance.LoadLevel(Enums.Scenes.MainMenu);
         else
             UIPopUpManager.Instance.ShowPopup("Are you sure you want to go back to Main Menu?", () =>

@@ -81,7 +81,7 @@ public class HUD : UIScreen {
 			}
 			if(GameManager.Instance.gameState != GameManager.GameState.Paused)
 			{
-				var button = GetButton("Pause");
+				var button = GetButton("Pause", true);
 				this.OnClick(button);
 			}
 		};

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Privador.GameConsts.Enums;
 using Privador.GameConsts;
+using Privador;
 
 /// <summary>
 /// this is the single place where we build a list of Non-Repeative Players

@@ -4,6 +4,17 @@ using System.Collections.Generic;
 
 public class TournamentManager : SingleTon<TournamentManager>
 {
+	/// <summary>
+	/// The keys of GameManager.tournamentFixure: the players of each round, then the winner.
+	/// </summary>
+	public enum RoundID
+	{
+		Round1 = 1,
+		Round2 = 2,
+		FinalRound = 3,
+		FinalMatch = 4,
+	}
+
 	public List<GameConsts.Enums.Players> _playersInTournamenet;
 	private bool _isTournamentFixureDisplayed;
 

@@ -1,0 +1,114 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+using Privador.GameConsts.Enums;
+
+/// <summary>
+/// One fighter's health bar: the fill (healthFill, else the child "HealthFill") shows health out
+/// of max health, and the booster part (boosterFill, else the child "BoosterFill") shows the
+/// health booster's points against max health.
+/// </summary>
+public class PlayerHealthbarUI : MonoBehaviour
+{
+    public PlayerType playerType;
+    public Image healthFill;
+    public Image boosterFill;
+    public float shakeDuration = 0.2f;
+    public float shakeAmount = 5f;
+
+    private Vector3 _basePosition;
+    private bool _isShaking;
+    private bool _isSetUp;
+
+    void Awake()
+    {
+        FindParts();
+    }
+
+    void OnDisable()
+    {
+        StopShake();
+    }
+
+    /// <summary>
+    /// Full health, at rest.
+    /// </summary>
+    public void Setup()
+    {
+        FindParts();
+        StopShake();
+        if (healthFill != null)
+            healthFill.fillAmount = 1f;
+    }
+
+    public void UpdateHealthBar(int val, int maxHealth)
+    {
+        FindParts();
+        if (healthFill != null)
+            healthFill.fillAmount = maxHealth > 0 ? Mathf.Clamp01((float)val / maxHealth) : 0f;
+    }
+
+    public void StartHealthBarShake()
+    {
+        if (!_isShaking && gameObject.activeInHierarchy)
+            StartCoroutine(Shake());
+    }
+
+    /// <summary>
+    /// val is the booster's health left, shown against the fighter's max health; value shows or
+    /// hides it.
+    /// </summary>
+    public void EnableHealthBooster(float val, bool value)
+    {
+        FindParts();
+        if (boosterFill == null)
+            return;
+        Privador.Player player = SingleTon<GameManager>.Instance.GetPlayer(playerType);
+        float maxHealth = player != null ? player.Health.maxHealth : 0f;
+        boosterFill.fillAmount = maxHealth > 0f ? Mathf.Clamp01(val / maxHealth) : 0f;
+        boosterFill.gameObject.SetActive(value);
+    }
+
+    private void FindParts()
+    {
+        if (_isSetUp)
+            return;
+        _isSetUp = true;
+        _basePosition = transform.localPosition;
+        if (healthFill == null)
+            healthFill = GetPart("HealthFill");
+        if (boosterFill == null)
+            boosterFill = GetPart("BoosterFill");
+        if (boosterFill != null)
+            boosterFill.gameObject.SetActive(false);
+    }
+
+    private Image GetPart(string name)
+    {
+        GameObject part = GlobalHelper.FindChildGameObject(transform, name, true);
+        return part != null ? part.GetComponent<Image>() : null;
+    }
+
+    private IEnumerator Shake()
+    {
+        _isShaking = true;
+        float time = 0f;
+        while (time < shakeDuration)
+        {
+            transform.localPosition = _basePosition + new Vector3(Random.Range(-shakeAmount, shakeAmount), Random.Range(-shakeAmount, shakeAmount), 0f);
+            time += Time.deltaTime;
+            yield return null;
+        }
+        transform.localPosition = _basePosition;
+        _isShaking = false;
+    }
+
+    private void StopShake()
+    {
+        if (!_isShaking)
+            return;
+        StopAllCoroutines();
+        transform.localPosition = _basePosition;
+        _isShaking = false;
+    }
+}

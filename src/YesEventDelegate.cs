@@ -1,0 +1,4 @@
+/// <summary>
+/// An action run when a popup is answered Yes.
+/// </summary>
+public delegate void YesEventDelegate();

@@ -1,0 +1,222 @@
+// Stand-in of the Unity engine (UnityEngine) for running the game's scripts outside Unity: time, input, app, log, saves, files.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	/// <summary>Frame time: a fixed 1/30 s step scaled by timeScale.</summary>
+	public static class Time
+	{
+		public static float time { get { return (float)EngineHost.time; } }
+		public static float deltaTime { get; internal set; } = (float)EngineHost.StepLength;
+		public static float timeScale { get; set; } = 1f;
+		public static float unscaledDeltaTime { get { return (float)EngineHost.StepLength; } }
+		public static float realtimeSinceStartup { get { return (float)EngineHost.unscaled; } }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Return = 13, Escape = 27, Space = 32,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow
+	}
+
+	/// <summary>Keys and the mouse, set by the host; presses show on the next frame.</summary>
+	public static class Input
+	{
+		static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+		static bool held, wentDown, wentUp, isDown, isUp;
+		public static Vector3 mousePosition { get; private set; }
+		public static int touchCount { get { return 0; } }
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+		public static bool GetKey(KeyCode key) { return down.Contains(key); }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && isDown; }
+		public static bool GetMouseButton(int button) { return button == 0 && held; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && isUp; }
+
+		/// <summary>Stand-in: GetKeyDown(key) is true during the next frame.</summary>
+		public static void PressKey(KeyCode key) { pending.Add(key); }
+
+		/// <summary>Stand-in: mouse button 0 held or not, at a screen position; Down/Up on the next frame when it changes.</summary>
+		public static void SetMouse(bool held, Vector3 position)
+		{
+			mousePosition = position;
+			if (held == Input.held) return;
+			Input.held = held;
+			if (held) wentDown = true; else wentUp = true;
+		}
+
+		internal static void BeginFrame()
+		{
+			HashSet<KeyCode> t = down;
+			down = pending;
+			pending = t;
+			pending.Clear();
+			isDown = wentDown; isUp = wentUp;
+			wentDown = wentUp = false;
+		}
+
+		internal static void EndFrame() { down.Clear(); isDown = isUp = false; }
+		internal static void Clear() { EndFrame(); pending.Clear(); held = wentDown = wentUp = false; mousePosition = Vector3.zero; }
+	}
+
+	/// <summary>A fixed 1280x720 screen.</summary>
+	public static class Screen
+	{
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
+	}
+
+	public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+
+	/// <summary>Level loads through the host's scene table (done at the end of the frame), quit, URLs.</summary>
+	public static class Application
+	{
+		public static int loadedLevel { get { return EngineHost.loadedLevel; } }
+		public static string loadedLevelName { get { return EngineHost.loadedLevelName; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isEditor { get { return false; } }
+		public static void LoadLevel(string name) { EngineHost.RequestLoad(name); }
+		public static void LoadLevel(int index)
+		{
+			string name = EngineHost.SceneName(index);
+			if (name == null) Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
+			else LoadLevel(name);
+		}
+		public static void Quit() { PlayerPrefs.Save(); EngineHost.QuitRequested = true; }
+		public static void OpenURL(string url) { if (EngineHost.Log != null) EngineHost.Log("OpenURL: " + url); }
+	}
+
+	/// <summary>Log lines to EngineHost.Log.</summary>
+	public static class Debug
+	{
+		static void Write(object message) { if (EngineHost.Log != null) EngineHost.Log(message == null ? "Null" : message.ToString()); }
+		public static void Log(object message) { Write(message); }
+		public static void LogWarning(object message) { Write(message); }
+		public static void LogError(object message) { Write(message); }
+		public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args)); }
+		public static void LogException(Exception e)
+		{
+			string[] stack = (e.StackTrace ?? "").Split('\n').Where(l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_") && !l.Contains("UnityEngine.EngineHost.")).ToArray();
+			LogError(e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", stack));
+		}
+	}
+
+	/// <summary>Saved int/float/string values, kept as a JSON text file at EngineHost.PlayerPrefsPath.</summary>
+	public static class PlayerPrefs
+	{
+		class Store { public Dictionary<string, int> i { get; set; } = new Dictionary<string, int>(); public Dictionary<string, float> f { get; set; } = new Dictionary<string, float>(); public Dictionary<string, string> s { get; set; } = new Dictionary<string, string>(); }
+		static Store store = new Store();
+		static PlayerPrefs() { Load(); }
+		public static bool HasKey(string key) { return store.i.ContainsKey(key) || store.f.ContainsKey(key) || store.s.ContainsKey(key); }
+		public static int GetInt(string key, int defaultValue = 0) { int v; return store.i.TryGetValue(key, out v) ? v : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { float v; return store.f.TryGetValue(key, out v) ? v : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { string v; return store.s.TryGetValue(key, out v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { DeleteKey(key); store.i[key] = value; }
+		public static void SetFloat(string key, float value) { DeleteKey(key); store.f[key] = value; }
+		public static void SetString(string key, string value) { DeleteKey(key); store.s[key] = value ?? ""; }
+		public static void DeleteKey(string key) { store.i.Remove(key); store.f.Remove(key); store.s.Remove(key); }
+		public static void DeleteAll() { store = new Store(); }
+
+		public static void Save()
+		{
+			try
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(EngineHost.PlayerPrefsPath)));
+				File.WriteAllText(EngineHost.PlayerPrefsPath, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true }));
+			}
+			catch (Exception e) { Debug.LogError("PlayerPrefs: " + e.Message); }
+		}
+
+		internal static void Load()
+		{
+			store = File.Exists(EngineHost.PlayerPrefsPath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(EngineHost.PlayerPrefsPath)) : new Store();
+		}
+	}
+
+	/// <summary>A text file asset.</summary>
+	public class TextAsset : Object
+	{
+		byte[] data;
+		internal TextAsset(byte[] bytes, string name) { data = bytes; this.name = name; }
+		public string text { get { return WWW.Decode(data); } }
+		public byte[] bytes { get { return data; } }
+	}
+
+	/// <summary>Resources.Load: .json/.txt/.bytes files under EngineHost.ResourcesRoot as TextAssets, else the host's prefab table.</summary>
+	public static class Resources
+	{
+		internal static readonly Dictionary<string, TextAsset> cache = new Dictionary<string, TextAsset>();
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			foreach (string ext in new[] { ".json", ".txt", ".bytes" })
+			{
+				string file = Path.Combine(EngineHost.ResourcesRoot, path + ext);
+				TextAsset t;
+				if (!cache.TryGetValue(file, out t) && File.Exists(file)) cache[file] = t = new TextAsset(File.ReadAllBytes(file), Path.GetFileName(path));
+				if (t != null && systemTypeInstance.IsInstanceOfType(t)) return t;
+			}
+			Object o = EngineHost.Prefab(path);
+			return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
+		}
+	}
+
+	/// <summary>A download: http(s) URLs read files under EngineHost.ServerRoot/HOST/PATH; done on the next frame.</summary>
+	public class WWW : IDisposable
+	{
+		readonly int frame;
+		readonly byte[] data;
+		readonly string file;
+		AssetBundle bundle;
+		public string error { get; private set; }
+
+		public WWW(string url)
+		{
+			frame = EngineHost.frameCount;
+			try
+			{
+				Uri u = new Uri(url, UriKind.RelativeOrAbsolute);
+				file = !u.IsAbsoluteUri ? url : u.Scheme == "http" || u.Scheme == "https"
+					? Path.Combine(EngineHost.ServerRoot, u.Host, Uri.UnescapeDataString(u.AbsolutePath).TrimStart('/')) : u.LocalPath;
+			}
+			catch (UriFormatException) { }
+			if (file != null && File.Exists(file)) data = File.ReadAllBytes(file);
+			else { data = new byte[0]; error = "404 Not Found"; }
+		}
+
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+		public bool isDone { get { return EngineHost.frameCount > frame; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public byte[] bytes { get { return data; } }
+		public string text { get { return Decode(data); } }
+		public AssetBundle assetBundle { get { return error != null ? null : bundle ?? (bundle = new AssetBundle(Path.GetFileName(file))); } }
+		public void Dispose() { }
+		internal static string Decode(byte[] b) { return new UTF8Encoding(false).GetString(b).TrimStart('\uFEFF'); }
+	}
+
+	/// <summary>A downloaded bundle, named after its file.</summary>
+	public class AssetBundle : Object
+	{
+		internal AssetBundle(string name) { this.name = name; }
+	}
+
+	public static class Caching
+	{
+		public static bool ready { get { return true; } }
+	}
+}
+
+namespace UnityEngine.Advertisements
+{
+	/// <summary>Unity Ads, never initialized in the stand-in.</summary>
+	public static class Advertisement
+	{
+		public static bool isInitialized { get { return false; } }
+	}
+}

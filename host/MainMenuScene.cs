@@ -21,7 +21,10 @@ public static class MainMenuScene
 		Button(desc, "Close", "Close");
 		EngineHost.AddPrefab("UI/UIDescription", desc);
 		GameObject audio = EngineHost.CreatePrefab("LevelAudio");
-		audio.AddComponent<AudioSource>().loop = true;
+		AudioSource crowd = audio.AddComponent<AudioSource>();
+		crowd.clip = Clip("Crowd");
+		crowd.loop = true;
+		crowd.volume = 0.5f;
 		audio.AddComponent<LevelAudio>().music = Clip("LevelMusic");
 		audio.AddComponent<CrowdVolumeController>();
 		EngineHost.AddPrefab("Audio/LevelAudio", audio);

@@ -1,3 +1,4 @@
+// The console host (the start): builds the world that the engine stand-in runs, then takes typed commands.
 using System;
 using System.Collections.Generic;
 using System.Linq;

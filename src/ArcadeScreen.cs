@@ -840,11 +840,13 @@ public class ArcadeScreen : UIScreen
         if (player1Unlockpressed == true)
         {
             UnlockPlayers(player1, lock1);
+            LoadPlayer1(player1);
             player1Unlockpressed = false;
         }
         else if (player2Unlockpressed == true)
         {
             UnlockPlayers(player2, lock2);
+            LoadPlayer2(player2);
             player2Unlockpressed = false;
         }
         CheckAchievements();

@@ -95,6 +95,9 @@ namespace Privador
 
 			Health.maxHealth = properties.health;
 			Health.ResetHealth();
+			// The health booster is on for the whole fight, so player 1 gets it again on each respawn.
+			if (playerType == PlayerType.Player1 && SingleTon<GameManager>.Instance.IsPowerUpEnabled(PowerupFlags.HPBooster))
+				Health.EnableHealthBooster(0.25f);
 
 			Player opponent = FindOpponent();
 			if (opponent != null)

@@ -69,9 +69,7 @@ public class Quest
 	{
 		// A negative eventCount means a single success finishes the quest.
 		if(eventCount < 0 && _eventSuccessCount > 0) return true;
-		// With the default eventCount of -1, this check is also true at zero successes, so such a
-		// quest counts as finished before any event.
-		if(_eventSuccessCount >= eventCount) return true;
+		if(eventCount >= 0 && _eventSuccessCount >= eventCount) return true;
 
 		return false;
 	}

@@ -86,7 +86,7 @@ namespace Privador
 
 		public void DoneQuestEvent( GameConsts.Enums.QuestEventType eventType )
 		{
-			if( currentQuest.eventType != eventType )
+			if( !IsQuestDataAvailable || currentQuest.eventType != eventType )
 				return;
 
 			switch( eventType )
@@ -123,6 +123,7 @@ namespace Privador
 						QuestCompleteUI.Instace.ShowQuestComplete(5f, GetCurrentQuestDescription());
 					}
 					currnetQuestID++;
+					SaveManager.SetInt( "CurrnetQuestID", currnetQuestID );
 					
 					if( currnetQuestID >= _questData.Count )
 					{
@@ -130,7 +131,6 @@ namespace Privador
 						return;
 					}
 					
-					SaveManager.SetInt( "CurrnetQuestID", currnetQuestID );
 					InitializeCurrentQuest();
 					
 			
@@ -148,6 +148,7 @@ namespace Privador
 		private void InitializeCurrentQuest()
 		{
 			JSONNode quest 						= _questData[currnetQuestID];
+			currentQuest						= new Quest();
 
 			currentQuest.questID				= quest["QuestID"].AsInt;
 			currentQuest.SetLocationToLoad( quest["Arena"].AsInt );

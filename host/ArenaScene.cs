@@ -1,3 +1,4 @@
+// Stand-in for the Unity scenes (built in code by the console host; art is blank): the arena scene of each location.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

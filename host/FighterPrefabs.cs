@@ -1,3 +1,4 @@
+// Stand-in for the Unity prefabs of the fight (built in code by the console host; art is blank).
 using UnityEngine;
 using UnityEngine.UI;
 using Privador;

@@ -1,3 +1,4 @@
+// Stand-in for the Unity scenes (built in code by the console host; art is blank): the MainMenu scene and the menu prefabs.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,7 +39,6 @@ public static class MainMenuScene
 		Go(null, "AssetBundleLoader").AddComponent<AssetBundleLoader>();
 		GameObject canvas = Canvas(UIEnums.UIScreenID.MainMenu);
 		GameObject main = Screen<InGameDummyScreen>(canvas, "MainMenu", UIEnums.UIScreenID.MainMenu).gameObject;
-		Text(main, "Title", "BROTHERS");
 		GameObject bar = Ui(canvas, "MenuBar");
 		MainMenu menu = bar.AddComponent<MainMenu>();
 		var buttons = new List<Button>();
@@ -56,7 +56,6 @@ public static class MainMenuScene
 		Button(bar, "Btn_Achievements", "Achievements");
 		Button(bar, "Btn_Leaderboard", "Leaderboard");
 		menu.dailyQuest = Ui(main, "DailyQuest");
-		Text(menu.dailyQuest, "Text");
 
 		menu.scoreTexts.Add(BuildArcade(canvas));
 		menu.scoreTexts.Add(BuildTournament(canvas));
@@ -98,7 +97,6 @@ public static class MainMenuScene
 		ScrollRect scroll = sel.AddComponent<ScrollRect>();
 		LevelSelection ls = sel.AddComponent<LevelSelection>();
 		GameObject content = Ui(sel, "Panel");
-		scroll.content = content.GetComponent<RectTransform>();
 		Scenes[] locations = { Scenes.Warehouse, Scenes.BoxingZone, Scenes.Street, Scenes.Dockyard, Scenes.Ring };
 		ls.locationImages = new Image[locations.Length];
 		ls.enabledSprites = new Sprite[locations.Length];
@@ -188,8 +186,7 @@ public static class MainMenuScene
 
 	static void BuildCredits(GameObject canvas)
 	{
-		CreditsScreen s = Screen<CreditsScreen>(canvas, "CreditsScreen", UIEnums.UIScreenID.Credits);
-		Text(s.gameObject, "Credits", "Brothers: The Game");
+		CreditsScreen s = Screen<CreditsScreen>(canvas, "CreditsScreen", UIEnums.UIScreenID.Credits, false);
 		Button(s.gameObject, "Back");
 	}
 }

@@ -56,10 +56,7 @@ public class GameHost
 				Input.PressKey(key);
 				break;
 			case "tap": result = Tap(arg); break;
-			case "swipe":
-				string[] d = arg.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-				Drag(Centre, d.Length == 2 ? new Vector3(F(d[0]), F(d[1])) : new Vector3(200, 0), 4);
-				break;
+			case "swipe": Drag(Centre, new Vector3(200, 0), 4); break;
 			case "hold":
 				Input.SetMouse(true, Centre);
 				EngineHost.Run(F(arg));

@@ -1,3 +1,4 @@
+// Part of the console host: builds the stand-in scene and prefab objects.
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -50,9 +51,7 @@ public static class SceneBuilder
 
 	public static Toggle Toggle(GameObject parent, string name, bool active = true)
 	{
-		Toggle t = Add<Toggle>(parent, name, active);
-		t.graphic = Image(t.gameObject, "Checkmark");
-		return t;
+		return Add<Toggle>(parent, name, active);
 	}
 
 	public static Sprite Sprite(string name)
@@ -76,9 +75,7 @@ public static class SceneBuilder
 		GameObject go = Go(null, "Main Camera");
 		go.tag = "MainCamera";
 		go.transform.position = position;
-		Camera cam = go.AddComponent<Camera>();
-		go.AddComponent<AudioListener>();
-		return cam;
+		return go.AddComponent<Camera>();
 	}
 
 	public static GameObject EventSystem()

@@ -4,8 +4,9 @@ using Privador.GameConsts.Enums;
 
 /// <summary>
 /// Player2's brain. Combat walks it to the target; in range it attacks every so often (light or
-/// heavy, sometimes chained into a combo) and sometimes blocks an attack it sees coming. When its
-/// special meter fills it gets the special move and grapples player1 within the given time.
+/// heavy, sometimes chained into a combo through Combat's queue) and sometimes blocks an attack it
+/// sees coming. When its special meter fills it gets the special move and grapples player1 within
+/// the given time.
 /// With a TutorialAI on it, it stays passive while the tutorial is active.
 /// </summary>
 public class AIController : MonoBehaviour
@@ -23,8 +24,6 @@ public class AIController : MonoBehaviour
 	Player _player;
 	TutorialAI _tutorialAI;
 	float _thinkTimer;
-	int _chainLeft;
-	bool _chainHeavy;
 	float _blockTimer;
 	bool _targetWasAttacking;
 	float _specialTime;
@@ -40,21 +39,17 @@ public class AIController : MonoBehaviour
 	void Start()
 	{
 		_thinkTimer = Random.Range(minThinkTime, maxThinkTime);
+		_tutorialAI = GetComponent<TutorialAI>();
 	}
 
 	#region Update
 	void Update()
 	{
-		if (Player == null || Combat == null || Combat.target == null)
-			return;
-		if (!SingleTon<LevelManager>.Instance.CanContinuePlay || SingleTon<GameManager>.Instance.gameState == GameManager.GameState.Paused)
-			return;
-		if (Player.IsKnockedOut || Combat.target.IsKnockedOut)
+		if (!Combat.CanAttackNow() || Player.IsKnockedOut || Combat.target.IsKnockedOut)
 			return;
 
-		if (IsPassive())
+		if (_tutorialAI != null && _tutorialAI.IsPassive)
 		{
-			_chainLeft = 0;
 			if (Player.CurrentState == PlayerStates.Block)
 				Combat.StopBlock();
 			return;
@@ -64,15 +59,12 @@ public class AIController : MonoBehaviour
 			return;
 
 		UpdateBlock();
-		UpdateChain();
 		UpdateAttack();
 	}
 
-	bool IsPassive()
+	bool IsTargetNear()
 	{
-		if (_tutorialAI == null)
-			_tutorialAI = GetComponent<TutorialAI>();
-		return _tutorialAI != null && _tutorialAI.IsPassive;
+		return Combat.DistanceToTarget <= Combat.ApproachDistance * 1.5f;
 	}
 
 	void UpdateBlock()
@@ -87,22 +79,12 @@ public class AIController : MonoBehaviour
 		// Sees the target start an attack: sometimes blocks it.
 		bool targetAttacking = Combat.target.Combat.IsAttacking;
 		if (targetAttacking && !_targetWasAttacking && Player.CurrentState == PlayerStates.Idle
-			&& Combat.DistanceToTarget <= Combat.ApproachDistance * 1.5f && Random.value < blockChance)
+			&& IsTargetNear() && Random.value < blockChance)
 		{
 			_blockTimer = blockTime;
 			Combat.StartBlock();
 		}
 		_targetWasAttacking = targetAttacking;
-	}
-
-	void UpdateChain()
-	{
-		if (_chainLeft > 0 && Combat.IsAttacking && !Combat.HasQueuedAttack)
-		{
-			_chainLeft--;
-			if (_chainHeavy) Combat.HeavyAttack();
-			else Combat.LightAttack();
-		}
 	}
 
 	void UpdateAttack()
@@ -116,11 +98,14 @@ public class AIController : MonoBehaviour
 			return;
 
 		_thinkTimer = Random.Range(minThinkTime, maxThinkTime);
-		_chainHeavy = Random.value < heavyChance;
-		// 1 to 3 hits.
-		_chainLeft = Random.value < comboChance ? Random.Range(1, 3) : 0;
-		if (_chainHeavy) Combat.HeavyAttack();
-		else Combat.LightAttack();
+		bool heavy = Random.value < heavyChance;
+		// 1 to 3 hits: the ones after the first wait in Combat's queue.
+		int hits = 1 + (Random.value < comboChance ? Random.Range(1, 3) : 0);
+		for (int i = 0; i < hits; i++)
+		{
+			if (heavy) Combat.HeavyAttack();
+			else Combat.LightAttack();
+		}
 	}
 	#endregion
 
@@ -143,7 +128,7 @@ public class AIController : MonoBehaviour
 		_specialElapsed += Time.deltaTime;
 		Player target = Combat.target;
 		bool canDeploy = (Player.CurrentState == PlayerStates.Idle || Player.CurrentState == PlayerStates.Block)
-			&& !target.IsInSpecialMove && !target.IsKnockedOut && Combat.DistanceToTarget <= Combat.ApproachDistance * 1.5f;
+			&& !target.IsInSpecialMove && IsTargetNear();
 
 		if (_specialElapsed >= _specialDeployAt && canDeploy)
 		{
@@ -164,7 +149,6 @@ public class AIController : MonoBehaviour
 	void DeploySpecialMove(Player target)
 	{
 		IsSpecialMoveReady = false;
-		_chainLeft = 0;
 		Combat.CancelAttack();
 		target.Combat.CancelAttack();
 

@@ -70,23 +70,10 @@ namespace Privador
 			return Animator && Animator.GetCurrentAnimatorStateInfo(0).IsName(stateName);
 		}
 
-		/// <summary>Length in seconds of a state of this fighter's controller (fallback when missing).</summary>
-		public float GetStateLength(string stateName, float fallback = 0.5f)
-		{
-			if (Animator && Animator.runtimeAnimatorController != null && Animator.runtimeAnimatorController.states != null)
-			{
-				foreach (AnimatorState state in Animator.runtimeAnimatorController.states)
-				{
-					if (state.name == stateName)
-						return state.length;
-				}
-			}
-			return fallback;
-		}
-
+		/// <summary>Length in seconds of the attack's state in this fighter's controller.</summary>
 		public float GetAttackLength(AttackType attackType)
 		{
-			return GetStateLength(attackType.ToString());
+			return Animator.runtimeAnimatorController.states.Find(s => s.name == attackType.ToString()).length;
 		}
 		#endregion
 	}

@@ -2,21 +2,25 @@ using UnityEngine;
 
 /// <summary>
 /// Plays clips through an AudioSource on the transform they are played at, unless music or sound
-/// effects are muted. The mute settings are saved ("MuteMusic", "MuteSFX") and read back on first
-/// use.
+/// effects are muted. The mute settings are saved ("MuteMusic", "MuteSFX") and read back on
+/// waking.
 /// </summary>
 public class AudioManager : SingleTon<AudioManager>
 {
-	private bool _isLoaded;
 	private bool _muteMusic;
 	private bool _muteSFX;
 
+	void Awake()
+	{
+		_muteMusic = SaveManager.GetBool("MuteMusic");
+		_muteSFX = SaveManager.GetBool("MuteSFX");
+	}
+
 	public bool MuteMusic
 	{
-		get { Load(); return _muteMusic; }
+		get { return _muteMusic; }
 		set
 		{
-			Load();
 			_muteMusic = value;
 			SaveManager.SetBool("MuteMusic", value);
 		}
@@ -24,22 +28,19 @@ public class AudioManager : SingleTon<AudioManager>
 
 	public bool MuteSFX
 	{
-		get { Load(); return _muteSFX; }
+		get { return _muteSFX; }
 		set
 		{
-			Load();
 			_muteSFX = value;
 			SaveManager.SetBool("MuteSFX", value);
 		}
 	}
 
 	/// <summary>
-	/// Plays the clip on the AudioSource of at (added when missing). A missing clip plays nothing.
+	/// Plays the clip on the AudioSource of at (added when missing).
 	/// </summary>
 	public void Play(AudioClip clip, Transform at, bool isSFX = true)
 	{
-		if (clip == null || at == null)
-			return;
 		if (isSFX ? MuteSFX : MuteMusic)
 			return;
 		AudioSource source = at.GetOrAddComponent<AudioSource>();
@@ -52,19 +53,8 @@ public class AudioManager : SingleTon<AudioManager>
 	/// </summary>
 	public void StopAudioClip(AudioClip clip, Transform at)
 	{
-		if (at == null)
-			return;
 		AudioSource source = at.GetComponent<AudioSource>();
 		if (source != null && source.clip == clip)
 			source.Stop();
-	}
-
-	private void Load()
-	{
-		if (_isLoaded)
-			return;
-		_muteMusic = SaveManager.GetBool("MuteMusic");
-		_muteSFX = SaveManager.GetBool("MuteSFX");
-		_isLoaded = true;
 	}
 }

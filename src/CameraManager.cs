@@ -27,8 +27,6 @@ public class CameraManager : SingleTon<CameraManager>
 	Transform _introRoot;
 	#endregion
 
-	public CameraStates CurrentState { get { return _state; } }
-
 	#region Intro
 	/// <summary>
 	/// The intro objects of the arena. Children named like the intro states (LocationIntro,
@@ -52,7 +50,7 @@ public class CameraManager : SingleTon<CameraManager>
 			break;
 
 		case CameraStates.Player1Intro:
-			LookAtPlayer(PlayerType.Player1);
+			LookAtPlayer(state, PlayerType.Player1);
 			if (HUD.Instance != null)
 			{
 				HUD.Instance.ShowPlayerProps(SingleTon<GameManager>.Instance.player1);
@@ -61,7 +59,7 @@ public class CameraManager : SingleTon<CameraManager>
 			break;
 
 		case CameraStates.Player2Intro:
-			LookAtPlayer(PlayerType.Player2);
+			LookAtPlayer(state, PlayerType.Player2);
 			if (HUD.Instance != null)
 				HUD.Instance.ShowPlayerProps(SingleTon<GameManager>.Instance.player2);
 			break;
@@ -156,27 +154,17 @@ public class CameraManager : SingleTon<CameraManager>
 		_stateTime = 0f;
 		if (winner == null)
 			return;
-		transform.position = winner.position + playerViewOffset;
-		LookAt(winner.position + Vector3.up);
+		PlaceAt(string.Empty, winner.position + playerViewOffset, winner.position + Vector3.up);
 		Debug.Log("Camera looks at the winner " + winner.name);
 	}
 	#endregion
 
 	#region Placement
-	void LookAtPlayer(PlayerType type)
+	void LookAtPlayer(CameraStates state, PlayerType type)
 	{
 		GameObject go = SingleTon<GameManager>.Instance.GetPlayerGO(type);
-		if (go == null)
-			return;
-		Transform point = _introRoot ? _introRoot.Find((type == PlayerType.Player1 ? CameraStates.Player1Intro : CameraStates.Player2Intro).ToString()) : null;
-		if (point != null)
-		{
-			transform.position = point.position;
-			transform.rotation = point.rotation;
-			return;
-		}
-		transform.position = go.transform.position + playerViewOffset;
-		LookAt(go.transform.position + Vector3.up);
+		if (go != null)
+			PlaceAt(state.ToString(), go.transform.position + playerViewOffset, go.transform.position + Vector3.up);
 	}
 
 	/// <summary>At the intro point of that name when there is one, else at the offset looking at lookAt.</summary>
@@ -190,12 +178,7 @@ public class CameraManager : SingleTon<CameraManager>
 			return;
 		}
 		transform.position = position;
-		LookAt(lookAt);
-	}
-
-	void LookAt(Vector3 point)
-	{
-		Vector3 dir = point - transform.position;
+		Vector3 dir = lookAt - position;
 		if (dir.sqrMagnitude > 0.0001f)
 			transform.rotation = Quaternion.LookRotation(dir);
 	}

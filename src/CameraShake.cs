@@ -10,11 +10,9 @@ public class CameraShake : MonoBehaviour
 	float _timeLeft;
 	Vector3 _offset = Vector3.zero;
 
-	public bool IsShaking { get { return _timeLeft > 0f; } }
-
 	public void Shake(float amount, float duration)
 	{
-		_amount = Mathf.Max(_amount * (IsShaking ? 1f : 0f), amount);
+		_amount = Mathf.Max(_amount, amount);
 		_timeLeft = Mathf.Max(_timeLeft, duration);
 	}
 

@@ -52,9 +52,6 @@ namespace Privador
 		#region properties
 		Player Player { get { if (_player == null) _player = GetComponent<Player>(); return _player; } }
 		public bool IsAttacking { get { return _isAttacking; } }
-		public bool HasQueuedAttack { get { return _queued.Count > 0; } }
-		public bool IsBlocking { get { return Player.CurrentState == PlayerStates.Block; } }
-		public int ComboStep { get { return _chainStep; } }
 
 		/// <summary>Distance at which the fighters stop walking: a bit inside the shortest first-hit reach.</summary>
 		public float ApproachDistance
@@ -74,21 +71,9 @@ namespace Privador
 		#endregion
 
 		#region Unity Methods
-		void Awake()
-		{
-			// Own list per copy (a clone must not share the prefab's).
-			_queued = new List<AttackKind>();
-		}
-
 		void Update()
 		{
-			if (target == null || !target.gameObject.activeInHierarchy)
-			{
-				Player opponent = Player.FindOpponent();
-				if (opponent != null) target = opponent;
-			}
-
-			if (Player.playerType == PlayerType.Player1 && GetComponent<AIController>() == null)
+			if (Player.playerType == PlayerType.Player1)
 				ReadInput();
 
 			Walk();
@@ -98,9 +83,7 @@ namespace Privador
 		#region Input
 		bool CanReadInput()
 		{
-			return SingleTon<LevelManager>.Instance.CanContinuePlay
-				&& SingleTon<GameManager>.Instance.gameState != GameManager.GameState.Paused
-				&& !SingleTon<GameManager>.Instance.IsTutorialMessageBeingDisplayed;
+			return CanPlay() && !SingleTon<GameManager>.Instance.IsTutorialMessageBeingDisplayed;
 		}
 
 		static bool IsPointerOverHUD()
@@ -186,7 +169,6 @@ namespace Privador
 
 		void FaceTarget()
 		{
-			if (target == null) return;
 			bool targetOnRight = target.transform.position.x >= transform.position.x;
 			transform.rotation = Quaternion.Euler(0f, targetOnRight ? 90f : -90f, 0f);
 		}
@@ -211,13 +193,15 @@ namespace Privador
 		public bool LightAttack() { return Attack(AttackKind.Light); }
 		public bool HeavyAttack() { return Attack(AttackKind.Heavy); }
 
-		bool CanAttackNow()
+		static bool CanPlay()
 		{
-			if (target == null || !SingleTon<LevelManager>.Instance.CanContinuePlay)
-				return false;
-			if (SingleTon<GameManager>.Instance.gameState == GameManager.GameState.Paused)
-				return false;
-			return true;
+			return SingleTon<LevelManager>.Instance.CanContinuePlay && SingleTon<GameManager>.Instance.gameState != GameManager.GameState.Paused;
+		}
+
+		/// <summary>A target is set, the round is on and the game is not paused (the AI acts only then).</summary>
+		public bool CanAttackNow()
+		{
+			return target != null && CanPlay();
 		}
 
 		bool Attack(AttackKind kind)
@@ -235,11 +219,14 @@ namespace Privador
 			if (state != PlayerStates.Idle && state != PlayerStates.Block)
 				return false;
 
-			int step = 1;
-			if (kind == _lastKind && _chainStep < 3 && Time.time - _lastAttackEnd <= comboWindow)
-				step = _chainStep + 1;
-			StartAttack(kind, step);
+			StartAttack(kind, NextStep(kind));
 			return true;
+		}
+
+		/// <summary>The same kind within the combo window after an attack continues its combo, up to 3 hits.</summary>
+		int NextStep(AttackKind kind)
+		{
+			return kind == _lastKind && _chainStep < 3 && Time.time - _lastAttackEnd <= comboWindow ? _chainStep + 1 : 1;
 		}
 
 		void StartAttack(AttackKind kind, int step)
@@ -283,7 +270,7 @@ namespace Privador
 			{
 				AttackKind next = _queued[0];
 				_queued.RemoveAt(0);
-				StartAttack(next, next == _lastKind && _chainStep < 3 ? _chainStep + 1 : 1);
+				StartAttack(next, NextStep(next));
 			}
 			else
 			{
@@ -310,7 +297,7 @@ namespace Privador
 
 		void TryHit(AttackType attackType, CombatAnimDataFetcher.AttackAnimData data, int step)
 		{
-			bool landed = target != null && target.gameObject.activeInHierarchy && !target.IsKnockedOut && !target.IsInSpecialMove
+			bool landed = target != null && !target.IsKnockedOut && !target.IsInSpecialMove
 				&& SingleTon<LevelManager>.Instance.CanContinuePlay && DistanceToTarget <= data.dist;
 			if (!landed)
 			{
@@ -379,16 +366,12 @@ namespace Privador
 
 		public bool IsTargetInRange(AttackType attackType)
 		{
-			return target != null && DistanceToTarget <= GetAttackData(attackType).dist;
+			return DistanceToTarget <= GetAttackData(attackType).dist;
 		}
 
 		public CombatAnimDataFetcher.AttackAnimData GetAttackData(AttackType attackType)
 		{
-			CombatAnimDataFetcher fetcher = CombatAnimDataFetcher.Instance;
-			int setID = combatAnimSetID;
-			if (fetcher._parsedData != null && fetcher._parsedData.Count > 0)
-				setID = Mathf.Clamp(setID, 0, fetcher._parsedData.Count - 1);
-			return fetcher.GetAttackAnimData(setID, attackType);
+			return CombatAnimDataFetcher.Instance.GetAttackAnimData(combatAnimSetID, attackType);
 		}
 
 		static AttackType GetAttackType(AttackKind kind, int step)

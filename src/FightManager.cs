@@ -27,9 +27,6 @@ public class FightManager : SingleTon<FightManager>
 	#region properties
 	/// <summary>Number of the round being played or about to start ("Round N").</summary>
 	public int CurrentRound { get { return _roundsPlayed + 1; } }
-	public int RoundsPlayed { get { return _roundsPlayed; } }
-	public int Player1Wins { get { return _player1Wins; } }
-	public int Player2Wins { get { return _player2Wins; } }
 	public bool IsRoundActive { get { return _isRoundActive; } }
 	public float TimeLeft { get { return _timeLeft; } }
 	public int SpecialMoveCount { get { return _specialMoveCounter; } }
@@ -52,20 +49,11 @@ public class FightManager : SingleTon<FightManager>
 		if (!_isRoundActive)
 			return;
 		// The clock holds while the tutorial is being taught.
-		if (SingleTon<GameManager>.Instance.IsTutorialActive)
-		{
-			UpdateTimerText();
-			return;
-		}
-		_timeLeft -= Time.deltaTime;
-		if (_timeLeft <= 0f)
-		{
-			_timeLeft = 0f;
-			UpdateTimerText();
-			OnTimeUp();
-			return;
-		}
+		if (!SingleTon<GameManager>.Instance.IsTutorialActive)
+			_timeLeft = Mathf.Max(0f, _timeLeft - Time.deltaTime);
 		UpdateTimerText();
+		if (_timeLeft <= 0f)
+			OnTimeUp();
 	}
 
 	void UpdateTimerText()
@@ -80,10 +68,7 @@ public class FightManager : SingleTon<FightManager>
 	/// <summary>Health told us a fighter is down: the other one takes the round.</summary>
 	public void OnPlayerKnockedOut(Player player)
 	{
-		if (!_isRoundActive || player == null)
-			return;
-		int id = player.playerType == PlayerType.Player1 ? 2 : 1;
-		EndRound(id, false);
+		EndRound(player.playerType == PlayerType.Player1 ? 2 : 1, false);
 	}
 
 	void OnTimeUp()

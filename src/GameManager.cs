@@ -99,20 +99,14 @@ public class GameManager : SingleTon<GameManager>
 
 	public int GetPowerUpCount(PowerupFlags powerUp)
 	{
-		string[] counts = GetPowerUpCounts();
-		int index = Array.IndexOf(_powerUpOrder, powerUp);
-		int count;
-		return index < counts.Length && int.TryParse(counts[index], out count) ? count : 0;
+		return int.Parse(GetPowerUpCounts()[Array.IndexOf(_powerUpOrder, powerUp)]);
 	}
 
 	public void SetPowerUpCount(PowerupFlags powerUp, int amountToAdd)
 	{
-		string[] counts = new string[_powerUpOrder.Length];
-		for (int i = 0; i < _powerUpOrder.Length; i++)
-		{
-			int count = GetPowerUpCount(_powerUpOrder[i]);
-			counts[i] = (_powerUpOrder[i] == powerUp ? count + amountToAdd : count).ToString();
-		}
+		string[] counts = GetPowerUpCounts();
+		int i = Array.IndexOf(_powerUpOrder, powerUp);
+		counts[i] = (int.Parse(counts[i]) + amountToAdd).ToString();
 		SaveManager.SetString("PowerUpCount", string.Join("_", counts));
 	}
 

@@ -25,26 +25,24 @@ namespace Privador
 		#region properties
 		public int currentHealth { get { return _currentHealth; } }
 		public float HealthFraction { get { return maxHealth > 0 ? (float)_currentHealth / maxHealth : 0f; } }
-		public float BoosterHealth { get { return _booster; } }
-		public bool IsDead { get; private set; }
+		bool IsDead { get { return _currentHealth <= 0; } }
 		Player Player { get { if (_player == null) _player = GetComponent<Player>(); return _player; } }
 		#endregion
 
 		public void ResetHealth()
 		{
 			_currentHealth = maxHealth;
-			IsDead = false;
 		}
 
 		#region Damage
 		/// <summary>
-		/// A hit of an attack; returns the damage taken. A blocking fighter takes a quarter of it,
+		/// A hit of an attack. A blocking fighter takes a quarter of it,
 		/// a hit that gets through puts the fighter in the Hit state.
 		/// </summary>
-		public int TakeDamage(int damage, Player attacker)
+		public void TakeDamage(int damage, Player attacker)
 		{
 			if (IsDead || damage <= 0)
-				return 0;
+				return;
 
 			bool blocked = Player.CurrentState == PlayerStates.Block;
 			if (blocked)
@@ -63,7 +61,6 @@ namespace Privador
 				Player.Combat.CancelAttack();
 				Player.ChangeState(PlayerStates.Hit);
 			}
-			return damage;
 		}
 
 		/// <summary>
@@ -96,7 +93,6 @@ namespace Privador
 
 		void KnockOut()
 		{
-			IsDead = true;
 			Player.Combat.CancelAttack();
 			Player.ChangeState(PlayerStates.KnockOut);
 			SingleTon<FightManager>.Instance.OnPlayerKnockedOut(Player);
@@ -111,8 +107,6 @@ namespace Privador
 		{
 			maxHealth = Mathf.RoundToInt(maxHealth * (1f - Mathf.Clamp01(fraction)));
 			_currentHealth = Mathf.Min(_currentHealth, maxHealth);
-			if (_currentHealth <= 0 && maxHealth > 0)
-				_currentHealth = maxHealth;
 			Debug.Log(Player.playerType + " total health reduced to " + maxHealth);
 		}
 

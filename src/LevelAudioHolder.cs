@@ -20,13 +20,8 @@ public class LevelAudioHolder : SingleTon<LevelAudioHolder>
 		return PickRandom(kickSFX);
 	}
 
-	/// <summary>
-	/// Returns null when there is no clip to pick.
-	/// </summary>
 	private AudioClip PickRandom(AudioClip[] clips)
 	{
-		if (clips == null || clips.Length == 0)
-			return null;
 		return clips[Random.Range(0, clips.Length)];
 	}
 }

@@ -110,15 +110,11 @@ namespace Privador
 
 		int GetAbilityLevel(PlayerAbilities ability)
 		{
-			string[] vals = SingleTon<PlayerXPSaveSystem>.Instance.GetAbilityVals(playerName, ability);
-			int level = 0;
-			if (vals != null && vals.Length > 0)
-				int.TryParse(vals[0], out level);
-			return level;
+			return int.Parse(SingleTon<PlayerXPSaveSystem>.Instance.GetAbilityVals(playerName, ability)[0]);
 		}
 
 		/// <summary>The newest live fighter of the other side.</summary>
-		public Player FindOpponent()
+		Player FindOpponent()
 		{
 			Player found = null;
 			_livePlayers.RemoveAll(p => p == null);
@@ -126,14 +122,6 @@ namespace Privador
 			{
 				if (p != this && p.playerType != playerType && p.playerType != PlayerType.None)
 					found = p;
-			}
-			if (found == null)
-			{
-				foreach (Player p in FindObjectsOfType<Player>())
-				{
-					if (p != this && p.playerType != playerType && p.playerType != PlayerType.None)
-						found = p;
-				}
 			}
 			return found;
 		}

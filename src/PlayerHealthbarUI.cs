@@ -4,9 +4,8 @@ using UnityEngine.UI;
 using Privador.GameConsts.Enums;
 
 /// <summary>
-/// One fighter's health bar: the fill (healthFill, else the child "HealthFill") shows health out
-/// of max health, and the booster part (boosterFill, else the child "BoosterFill") shows the
-/// health booster's points against max health.
+/// One fighter's health bar: the fill (healthFill) shows health out of max health, and the booster
+/// part (boosterFill) shows the health booster's points against max health.
 /// </summary>
 public class PlayerHealthbarUI : MonoBehaviour
 {
@@ -22,7 +21,7 @@ public class PlayerHealthbarUI : MonoBehaviour
 
     void Awake()
     {
-        FindParts();
+        InitOnce();
     }
 
     void OnDisable()
@@ -35,17 +34,14 @@ public class PlayerHealthbarUI : MonoBehaviour
     /// </summary>
     public void Setup()
     {
-        FindParts();
+        InitOnce();
         StopShake();
-        if (healthFill != null)
-            healthFill.fillAmount = 1f;
+        healthFill.fillAmount = 1f;
     }
 
     public void UpdateHealthBar(int val, int maxHealth)
     {
-        FindParts();
-        if (healthFill != null)
-            healthFill.fillAmount = maxHealth > 0 ? Mathf.Clamp01((float)val / maxHealth) : 0f;
+        healthFill.fillAmount = Mathf.Clamp01((float)val / maxHealth);
     }
 
     public void StartHealthBarShake()
@@ -60,33 +56,18 @@ public class PlayerHealthbarUI : MonoBehaviour
     /// </summary>
     public void EnableHealthBooster(float val, bool value)
     {
-        FindParts();
-        if (boosterFill == null)
-            return;
-        Privador.Player player = SingleTon<GameManager>.Instance.GetPlayer(playerType);
-        float maxHealth = player != null ? player.Health.maxHealth : 0f;
-        boosterFill.fillAmount = maxHealth > 0f ? Mathf.Clamp01(val / maxHealth) : 0f;
+        InitOnce();
+        boosterFill.fillAmount = Mathf.Clamp01(val / SingleTon<GameManager>.Instance.GetPlayer(playerType).Health.maxHealth);
         boosterFill.gameObject.SetActive(value);
     }
 
-    private void FindParts()
+    private void InitOnce()
     {
         if (_isSetUp)
             return;
         _isSetUp = true;
         _basePosition = transform.localPosition;
-        if (healthFill == null)
-            healthFill = GetPart("HealthFill");
-        if (boosterFill == null)
-            boosterFill = GetPart("BoosterFill");
-        if (boosterFill != null)
-            boosterFill.gameObject.SetActive(false);
-    }
-
-    private Image GetPart(string name)
-    {
-        GameObject part = GlobalHelper.FindChildGameObject(transform, name, true);
-        return part != null ? part.GetComponent<Image>() : null;
+        boosterFill.gameObject.SetActive(false);
     }
 
     private IEnumerator Shake()

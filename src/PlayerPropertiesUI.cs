@@ -14,17 +14,7 @@ public class PlayerPropertiesUI : MonoBehaviour
     public void FillPlayerProperties(Players player)
     {
         List<string> props = SingleTon<PlayerDispPropertiesFetcher>.Instance.GetPlayerProps(player);
-        if (props == null)
-        {
-            Debug.Log("No properties to show for " + player);
-            return;
-        }
-        for (int i = 0; i < _propertyNames.Length && i < props.Count; i++)
-        {
-            GameObject child = GlobalHelper.FindChildGameObject(transform, _propertyNames[i], true);
-            Text text = child != null ? child.GetComponent<Text>() : null;
-            if (text != null)
-                text.text = props[i];
-        }
+        for (int i = 0; i < _propertyNames.Length; i++)
+            GlobalHelper.FindChildGameObject(transform, _propertyNames[i], true).GetComponent<Text>().text = props[i];
     }
 }

@@ -67,10 +67,10 @@ public class PlayerXPSaveSystem : SingleTon<PlayerXPSaveSystem>
 
 	private PlayerXPData Load(Players player)
 	{
-		int[] startLevels = _startLevels[Mathf.Clamp((int)player, 0, _startLevels.Length - 1)];
-		if (SaveManager.HasKey(GetKey(player)))
-			return PlayerXPData.Parse(SaveManager.GetString(GetKey(player)), startLevels);
-		return new PlayerXPData(startLevels);
+		string key = GetKey(player);
+		if (SaveManager.HasKey(key))
+			return PlayerXPData.Parse(SaveManager.GetString(key));
+		return new PlayerXPData(_startLevels[(int)player]);
 	}
 
 	private string GetKey(Players player)

@@ -28,7 +28,7 @@ public class PlayerXPSystem : SingleTon<PlayerXPSystem>
 		int xp = GetXP(GameOverScreen.gameOverType);
 		if (xp == 0)
 			return;
-		if (_isDoubleXP || SingleTon<GameManager>.Instance.IsPowerUpEnabled(PowerupFlags.DoubleXP))
+		if (_isDoubleXP)
 			xp *= 2;
 		_isDoubleXP = false;
 

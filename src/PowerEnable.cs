@@ -20,14 +20,10 @@ public class PowerEnable : MonoBehaviour
         for (int i = 0; i < _powerUps.Length; i++)
         {
             GameObject go = GlobalHelper.FindChildGameObject(transform, _powerUps[i].ToString(), true);
-            if (go == null)
-                continue;
             _buttons[i] = go.GetComponent<Button>();
-            GameObject count = GlobalHelper.FindChildGameObject(go.transform, "Count", true);
-            _countTexts[i] = count != null ? count.GetComponent<Text>() : go.GetComponentInChildren<Text>(true);
+            _countTexts[i] = go.GetComponentInChildren<Text>(true);
             PowerupFlags powerUp = _powerUps[i];
-            if (_buttons[i] != null)
-                _buttons[i].onClick.AddListener(() => EnablePowerUp(powerUp));
+            _buttons[i].onClick.AddListener(() => EnablePowerUp(powerUp));
         }
     }
 
@@ -59,10 +55,8 @@ public class PowerEnable : MonoBehaviour
         for (int i = 0; i < _powerUps.Length; i++)
         {
             int count = SingleTon<GameManager>.Instance.GetPowerUpCount(_powerUps[i]);
-            if (_countTexts[i] != null)
-                _countTexts[i].text = count.ToString();
-            if (_buttons[i] != null)
-                _buttons[i].interactable = count > 0 && !SingleTon<GameManager>.Instance.IsPowerUpEnabled(_powerUps[i]);
+            _countTexts[i].text = count.ToString();
+            _buttons[i].interactable = count > 0 && !SingleTon<GameManager>.Instance.IsPowerUpEnabled(_powerUps[i]);
         }
     }
 

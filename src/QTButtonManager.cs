@@ -28,17 +28,9 @@ public class QTButtonManager : MonoBehaviour
 			transform.SetParent(HUD.Instance.transform, false);
 
 		GameObject buttonGO = transform.FindChildGameObject(buttonName, true);
-		if (buttonGO != null)
-		{
-			buttonGO.SetActive(true);
-			_button = buttonGO.GetComponent<Button>();
-		}
-		if (_button != null)
-			_button.onClick.AddListener(OnButtonClicked);
-		else
-			Debug.LogWarning("QTButtonManager has no " + buttonName + " button");
-
-		_timer = 0f;
+		buttonGO.SetActive(true);
+		_button = buttonGO.GetComponent<Button>();
+		_button.onClick.AddListener(OnButtonClicked);
 		Debug.Log("Quick time button shown");
 	}
 
@@ -60,8 +52,7 @@ public class QTButtonManager : MonoBehaviour
 	void Finish(bool isSuccess)
 	{
 		_isDone = true;
-		if (_button != null)
-			_button.gameObject.SetActive(false);
+		_button.gameObject.SetActive(false);
 		Debug.Log("Quick time " + (isSuccess ? "success" : "missed"));
 		if (QuickTimeOutput != null)
 			QuickTimeOutput(isSuccess);

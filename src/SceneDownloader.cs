@@ -18,7 +18,8 @@ public class SceneDownloader : MonoBehaviour
 
 	public bool IsSceneAvailable
 	{
-		get { return (IsBought && IsDownloaded) || SingleTon<LocationManager>.Instance.playableLocations.Contains(sceneID); }
+		// Asked each frame: the list first, the saved flags only when needed.
+		get { return SingleTon<LocationManager>.Instance.playableLocations.Contains(sceneID) || (IsDownloaded && IsBought); }
 	}
 
 	private bool IsDownloaded
@@ -28,13 +29,7 @@ public class SceneDownloader : MonoBehaviour
 
 	private bool IsBought
 	{
-		get
-		{
-			LevelSelection levelSelection = GetComponentInParent<LevelSelection>();
-			if (levelSelection == null)
-				levelSelection = LevelSelection.GetInstance();
-			return levelSelection != null && levelSelection.IsLocationBaught(sceneID);
-		}
+		get { return LevelSelection.GetInstance().IsLocationBaught(sceneID); }
 	}
 
 	void Start()

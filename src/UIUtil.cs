@@ -11,18 +11,13 @@ public static class UIUtil
     }
 
     /// <summary>
-    /// The live T of the scene; one that is inactive, and so has not woken yet, is found under the
-    /// screen manager. Null when there is none.
+    /// The cached T while it lives, else the T under the screen manager, found even when it is
+    /// inactive and so has not woken yet.
     /// </summary>
-    public static T FindUI<T>() where T : Component
+    public static T FindUI<T>(ref T cached) where T : Component
     {
-        T found = Object.FindObjectOfType(typeof(T)) as T;
-        if (found == null && UIScreenManager.Instance != null)
-        {
-            T[] all = UIScreenManager.Instance.GetComponentsInChildren<T>(true);
-            if (all.Length > 0)
-                found = all[0];
-        }
-        return found;
+        if (cached == null)
+            cached = UIScreenManager.Instance.GetComponentInChildren<T>(true);
+        return cached;
     }
 }

@@ -8,10 +8,8 @@ namespace GooglePlayGames.BasicApi
 		void UpdateState(int slot, byte[] data, OnStateLoadedListener listener);
 	}
 
+	// Only named as a parameter type; nothing calls it.
 	public interface OnStateLoadedListener
 	{
-		void OnStateLoaded(bool success, int slot, byte[] data);
-
-		void OnStateSaved(bool success, int slot);
 	}
 }

@@ -24,14 +24,8 @@ namespace PrivadorPlugin
 
 		public void CompletePurchaseForTest(string productId)
 		{
-			StoreScreen store = StoreScreen.GetInstance();
-			if (!store)
-			{
-				Debug.Log("[Billing] paid " + productId + " but no store screen to confirm it");
-				return;
-			}
 			Debug.Log("[Billing] purchase of " + productId + " paid");
-			store.ConfirmBuy(productId);
+			StoreScreen.GetInstance().ConfirmBuy(productId);
 		}
 	}
 }

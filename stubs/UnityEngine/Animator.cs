@@ -34,12 +34,11 @@ namespace UnityEngine
 	{
 		internal string name;
 		public float normalizedTime { get; internal set; }
-		public float length { get; internal set; }
 		public bool IsName(string n) { return n == name || n == "Base Layer." + name; }
 	}
 
 	/// <summary>Gets callbacks from the Animator states it is added to; each Animator has its own copies.</summary>
-	public abstract class StateMachineBehaviour : ScriptableObject
+	public abstract class StateMachineBehaviour : Object
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
@@ -51,7 +50,6 @@ namespace UnityEngine
 	{
 		RuntimeAnimatorController controller;
 		Dictionary<string, object> values = new Dictionary<string, object>();
-		HashSet<string> triggers = new HashSet<string>();
 		Dictionary<AnimatorState, List<StateMachineBehaviour>> own = new Dictionary<AnimatorState, List<StateMachineBehaviour>>();
 		AnimatorState current;
 		float timeIn;
@@ -62,15 +60,10 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { values[name] = value; }
 		public bool GetBool(string name) { object v; return values.TryGetValue(name, out v) && v is bool && (bool)v; }
 		public void SetInteger(string name, int value) { values[name] = value; }
-		public int GetInteger(string name) { object v; return values.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-		public void SetFloat(string name, float value) { values[name] = value; }
-		public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public void SetTrigger(string name) { values[name] = true; triggers.Add(name); }
-		public void ResetTrigger(string name) { values[name] = false; }
 		public bool IsInTransition(int layerIndex) { return false; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return Info(); }
 
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+		public void Play(string stateName)
 		{
 			AnimatorState s = controller == null ? null : controller.states.FirstOrDefault(x => x.name == stateName);
 			if (s != null) Enter(s);
@@ -79,7 +72,7 @@ namespace UnityEngine
 		AnimatorStateInfo Info()
 		{
 			float len = current == null ? 1f : current.length;
-			return new AnimatorStateInfo { name = current == null ? "" : current.name, length = len, normalizedTime = len > 0 ? timeIn / len : 1f };
+			return new AnimatorStateInfo { name = current == null ? "" : current.name, normalizedTime = len > 0 ? timeIn / len : 1f };
 		}
 
 		List<StateMachineBehaviour> Own(AnimatorState s)
@@ -120,9 +113,7 @@ namespace UnityEngine
 			object have;
 			values.TryGetValue(name, out have);
 			if (want is bool) return (have is bool && (bool)have) == (bool)want;
-			if (want is int) return (have is int ? (int)have : 0) == (int)want;
-			if (want is float) return (have is float ? (float)have : 0f) == (float)want;
-			return Equals(have, want);
+			return (have is int ? (int)have : 0) == (int)want;
 		}
 
 		internal void Tick()
@@ -134,11 +125,7 @@ namespace UnityEngine
 			else
 			{
 				AnimatorState next = controller.states.FirstOrDefault(s => s != current && s.conditions.Count > 0 && s.conditions.All(c => Holds(c.Key, c.Value)));
-				if (next != null)
-				{
-					foreach (string k in next.conditions.Keys) if (triggers.Remove(k)) values[k] = false;
-					Enter(next);
-				}
+				if (next != null) Enter(next);
 			}
 			Notify((b, i) => b.OnStateUpdate(this, i, 0));
 		}
@@ -147,7 +134,6 @@ namespace UnityEngine
 		{
 			if (on) return;
 			values.Clear();
-			triggers.Clear();
 			Rewind();
 		}
 

@@ -23,16 +23,10 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !Dead(o); }
 
-		public static void Destroy(Object obj, float t = 0f) { EngineHost.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
+		public static void Destroy(Object obj) { EngineHost.QueueDestroy(obj); }
 		public static void DontDestroyOnLoad(Object target) { EngineHost.Keep(target); }
-		public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Transform parent) { return EngineHost.Clone(original, parent, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Clone(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Clone(original, position, rotation); }
 		public static Object FindObjectOfType(Type type) { return EngineHost.Find(type).FirstOrDefault(); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return EngineHost.Find(type).ToArray(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return EngineHost.Find(typeof(T)).Cast<T>().ToArray(); }
 	}
 
@@ -56,10 +50,8 @@ namespace UnityEngine
 
 		internal bool Live { get { return !asset && !destroyed; } }
 		internal bool Running { get { return Live && activeInHierarchy; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform._parent == null || transform._parent.go.activeInHierarchy); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -69,7 +61,6 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)EngineHost.Add(this, typeof(T)); }
-		public Component AddComponent(Type componentType) { return EngineHost.Add(this, componentType); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
@@ -114,8 +105,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string tag) { return go.tag == tag; }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -130,23 +119,17 @@ namespace UnityEngine
 	{
 		internal bool _enabled = true, awoken, live, started;
 		public bool enabled { get { return _enabled; } set { if (_enabled != value) { _enabled = value; EngineHost.Toggled(this); } } }
-		public bool isActiveAndEnabled { get { return live; } }
 		internal virtual void Live(bool on) { }
 	}
 
 	/// <summary>Base of the game's scripts: life-cycle methods found by reflection, coroutines.</summary>
 	public class MonoBehaviour : Behaviour
 	{
-		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCo(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCo(this, routine); }
 		public Coroutine StartCoroutine(string methodName, object value = null) { return EngineHost.StartCo(this, methodName, value); }
-		public void StopCoroutine(string methodName) { EngineHost.StopCo(this, c => c.method == methodName); }
-		public void StopCoroutine(Coroutine routine) { EngineHost.StopCo(this, c => c == routine); }
-		public void StopAllCoroutines() { EngineHost.StopCo(this, c => true); }
+		public void StopAllCoroutines() { EngineHost.StopCo(this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
-
-	/// <summary>An asset object with data and no place in the scene.</summary>
-	public class ScriptableObject : Object { }
 
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
@@ -157,14 +140,11 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal object wait;
 		internal bool done, eof;
 		internal double until;
 		internal int frame;
 	}
-
-	public enum Space { World, Self }
 
 	/// <summary>Position, rotation and scale in a parent; children in sibling order.</summary>
 	public class Transform : Component, IEnumerable
@@ -176,14 +156,13 @@ namespace UnityEngine
 		internal Transform() { }
 
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
-		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
 		public Vector3 lossyScale { get { return _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls); } }
 		public Vector3 position { get { return _parent == null ? lp : _parent.TransformPoint(lp); } set { lp = _parent == null ? value : _parent.InverseTransformPoint(value); } }
 		public Quaternion rotation { get { return _parent == null ? lr : _parent.rotation * lr; } set { lr = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Transform parent { get { return _parent; } set { SetParent(value); } }
+		public Transform parent { get { return _parent; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
@@ -192,7 +171,7 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		internal static Vector3 Unscale(Vector3 v, Vector3 s) { return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z); }
 
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) { if (relativeTo == Space.Self) lr = lr * Quaternion.Euler(eulers); else rotation = Quaternion.Euler(eulers) * rotation; }
+		public void Rotate(Vector3 eulers) { lr = lr * Quaternion.Euler(eulers); }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) { if ((worldPosition - position).sqrMagnitude > 0f) rotation = Quaternion.LookRotation(worldPosition - position); }
 
@@ -232,15 +211,12 @@ namespace UnityEngine
 		public Vector2 anchoredPosition { get { return new Vector2(lp.x, lp.y); } set { lp = new Vector3(value.x, value.y, lp.z); } }
 	}
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal Type[] types;
-		public RequireComponent(Type requiredComponent, Type requiredComponent2 = null, Type requiredComponent3 = null) { types = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
+		internal Type type;
+		public RequireComponent(Type requiredComponent) { type = requiredComponent; }
 	}
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 }

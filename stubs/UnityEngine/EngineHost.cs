@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal static readonly List<Transform> roots = new List<Transform>(), assets = new List<Transform>();
 		static readonly List<Behaviour> behaviours = new List<Behaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
+		static readonly List<Object> doomed = new List<Object>();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -57,7 +57,6 @@ namespace UnityEngine
 			Time.timeScale = 1f; Time.deltaTime = (float)StepLength;
 			Input.Clear(); Social.Clear(); Resources.cache.Clear();
 			EventSystems.EventSystem.current = null;
-			AudioListener.volume = 1f; AudioListener.pause = false;
 			Random.InitState(Environment.TickCount);
 			PlayerPrefs.Load();
 		}
@@ -103,9 +102,9 @@ namespace UnityEngine
 			foreach (Animator a in behaviours.OfType<Animator>().ToList()) if (a.live) a.Tick();
 			foreach (MonoBehaviour b in Monos()) if (b.live && b.started) Call(b, "LateUpdate");
 			RunCoroutines(true);
-			var due = doomed.Where(d => d.at <= time + 1e-9).ToList();
-			doomed.RemoveAll(d => d.at <= time + 1e-9);
-			foreach (var d in due) DestroyNow(d.obj);
+			Object[] due = doomed.ToArray();
+			doomed.Clear();
+			foreach (Object o in due) DestroyNow(o);
 			behaviours.RemoveAll(b => b.destroyed);
 			string load = pendingLoad;
 			pendingLoad = null;
@@ -169,7 +168,7 @@ namespace UnityEngine
 			foreach (Component c in g.components.ToArray())
 			{
 				if (c is Behaviour && ((Behaviour)c).live) SleepOne((Behaviour)c);
-				if (c is MonoBehaviour) StopCo((MonoBehaviour)c, x => true);
+				if (c is MonoBehaviour) StopCo((MonoBehaviour)c);
 			}
 			foreach (Transform t in g.transform.children.ToArray()) Sleep(t.go);
 		}
@@ -187,7 +186,7 @@ namespace UnityEngine
 			if (typeof(Transform).IsAssignableFrom(type))
 				return type == typeof(RectTransform) && !(g.transform is RectTransform) ? ToRect(g) : null;
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in r.types) if (t != null && g.GetComponent(t) == null) Add(g, t);
+				if (g.GetComponent(r.type) == null) Add(g, r.type);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = g;
 			g.components.Add(c);
@@ -246,13 +245,12 @@ namespace UnityEngine
 
 		internal static void Keep(Object target)
 		{
-			GameObject g = target is Component ? ((Component)target).go : target as GameObject;
-			if (g == null) return;
+			GameObject g = target is Component ? ((Component)target).go : (GameObject)target;
 			if (g.transform._parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
 			else g.keep = true;
 		}
 
-		internal static void QueueDestroy(Object o, float t) { if (o) doomed.Add((o, time + t)); }
+		internal static void QueueDestroy(Object o) { if (o) doomed.Add(o); }
 
 		internal static void DestroyNow(Object o)
 		{
@@ -266,17 +264,15 @@ namespace UnityEngine
 				RemoveRef(g.transform.Siblings, g.transform);
 				Mark(g);
 			}
-			else if (c is Transform) Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-			else if (c != null)
+			else
 			{
 				Behaviour b = c as Behaviour;
 				if (b != null && b.live) SleepOne(b);
 				if (b != null && b.awoken) Call(b, "OnDestroy");
-				if (c is MonoBehaviour) StopCo((MonoBehaviour)c, x => true);
+				if (c is MonoBehaviour) StopCo((MonoBehaviour)c);
 				RemoveRef(c.go.components, c);
 				c.destroyed = true;
 			}
-			else o.destroyed = true;
 		}
 
 		static void Farewell(GameObject g)
@@ -293,10 +289,10 @@ namespace UnityEngine
 		}
 
 
-		internal static Coroutine StartCo(MonoBehaviour mb, IEnumerator routine, string method)
+		internal static Coroutine StartCo(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null || Inactive(mb)) return null;
-			Coroutine co = new Coroutine { owner = mb, routine = routine, method = method };
+			Coroutine co = new Coroutine { owner = mb, routine = routine };
 			coroutines.Add(co);
 			Advance(co);
 			return co;
@@ -316,7 +312,7 @@ namespace UnityEngine
 				m = t.GetMethods(Any).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1));
 			if (m == null) { Debug.LogError("Coroutine '" + method + "' couldn't be started!"); return null; }
 			if (Inactive(mb)) return null;
-			try { return StartCo(mb, m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, value == null ? null : new[] { value }, null) as IEnumerator, method); }
+			try { return StartCo(mb, m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, value == null ? null : new[] { value }, null) as IEnumerator); }
 			catch (Exception ex) { Debug.LogException(ex); return null; }
 		}
 
@@ -332,7 +328,7 @@ namespace UnityEngine
 			if (co.done) return;
 			co.frame = frameCount;
 			co.eof = cur is WaitForEndOfFrame;
-			co.wait = cur is IEnumerator ? StartCo(co.owner, (IEnumerator)cur, null) : cur;
+			co.wait = cur is IEnumerator ? StartCo(co.owner, (IEnumerator)cur) : cur;
 			if (cur is WaitForSeconds) co.until = time + ((WaitForSeconds)cur).seconds;
 		}
 
@@ -345,9 +341,9 @@ namespace UnityEngine
 		static void Stop(Coroutine co) { co.done = true; coroutines.Remove(co); }
 		static bool Alive(Coroutine co) { return !co.owner.destroyed && co.owner.go.Running; }
 
-		internal static void StopCo(MonoBehaviour mb, Func<Coroutine, bool> which)
+		internal static void StopCo(MonoBehaviour mb)
 		{
-			foreach (Coroutine c in coroutines.Where(c => ReferenceEquals(c.owner, mb) && which(c)).ToList()) Stop(c);
+			foreach (Coroutine c in coroutines.Where(c => ReferenceEquals(c.owner, mb)).ToList()) Stop(c);
 		}
 
 		static void RunCoroutines(bool eof)
@@ -368,25 +364,18 @@ namespace UnityEngine
 		}
 
 
-		internal static Object Clone(Object original, Transform parent, bool place, Vector3 pos, Quaternion rot)
+		internal static GameObject Clone(Object original, Vector3 pos, Quaternion rot)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject src = original is Component ? ((Component)original).go : original as GameObject;
-			if (src == null)
-			{
-				Object o = Copy(original, null);
-				o.name = original.name + "(Clone)";
-				return o;
-			}
+			GameObject src = (GameObject)original;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject root = Shell(src, map);
 			foreach (var pair in map.ToList()) if (pair.Key is Component) Fill(pair.Key, pair.Value, map);
 			root.name = src.name + "(Clone)";
 			Transform rt = root.transform;
-			rt._parent = parent ? parent : null;
-			if (rt._parent != null) SetAsset(root, rt._parent.go.asset);
 			rt.Siblings.Add(rt);
-			if (place) { rt.position = pos; rt.rotation = rot; }
+			rt.position = pos;
+			rt.rotation = rot;
 			foreach (Component c in map.Values.OfType<Component>())
 			{
 				Behaviour b = c as Behaviour;
@@ -394,7 +383,7 @@ namespace UnityEngine
 				c.Cloned();
 			}
 			Wake(root);
-			return original is GameObject ? root : (Object)map[original];
+			return root;
 		}
 
 		static GameObject Shell(GameObject src, Dictionary<object, object> map)

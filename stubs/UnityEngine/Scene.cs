@@ -4,28 +4,20 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	/// <summary>A pinhole camera; main = the camera tagged (or named) "MainCamera", else the first one.</summary>
+	/// <summary>A pinhole camera with its near plane at 0.3; main = the first enabled camera tagged "MainCamera".</summary>
 	public class Camera : Behaviour
 	{
-		float? _aspect;
-		public float fieldOfView = 60f, nearClipPlane = 0.3f;
-		public float aspect { get { return _aspect ?? (float)Screen.width / Screen.height; } set { _aspect = value; } }
-
-		public static Camera main
-		{
-			get
-			{
-				List<Camera> cams = EngineHost.Find(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToList();
-				return cams.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? cams.FirstOrDefault(c => c.name == "MainCamera") ?? cams.FirstOrDefault();
-			}
-		}
+		const float NearClip = 0.3f;
+		public float fieldOfView = 60f;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+		public static Camera main { get { return EngineHost.Find(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera"); } }
 
 		float TanHalf { get { return (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 d = new Vector3((position.x / Screen.width * 2 - 1) * TanHalf * aspect, (position.y / Screen.height * 2 - 1) * TanHalf, 1);
-			return new Ray(transform.position + transform.rotation * (d * nearClipPlane), transform.rotation * d);
+			return new Ray(transform.position + transform.rotation * (d * NearClip), transform.rotation * d);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -38,28 +30,20 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled = true;
-	}
+	public class Collider : Component { }
 
-	/// <summary>An axis-aligned box around the object's position (center, size scaled by the object).</summary>
+	/// <summary>An axis-aligned box around the object's position (size scaled by the object).</summary>
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero, size = Vector3.one;
+		public Vector3 size = Vector3.one;
 	}
 
-	/// <summary>Raycasts against the enabled BoxColliders of active objects.</summary>
+	/// <summary>Raycasts against the BoxColliders of active objects.</summary>
 	public static class Physics
 	{
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) { RaycastHit h; return Raycast(origin, direction, out h, maxDistance); }
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity) { RaycastHit h; return Raycast(ray.origin, ray.direction, out h, maxDistance); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance); }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
 		{
@@ -68,8 +52,7 @@ namespace UnityEngine
 			bool hit = false;
 			foreach (BoxCollider b in EngineHost.Find(typeof(BoxCollider)))
 			{
-				if (!b.enabled) continue;
-				Vector3 c = b.transform.TransformPoint(b.center), s = Vector3.Scale(b.transform.lossyScale, b.size);
+				Vector3 c = b.transform.position, s = Vector3.Scale(b.transform.lossyScale, b.size);
 				float near = float.NegativeInfinity, far = float.PositiveInfinity;
 				for (int i = 0; i < 3; i++)
 				{
@@ -83,7 +66,7 @@ namespace UnityEngine
 				{
 					hit = true;
 					maxDistance = near;
-					hitInfo = new RaycastHit { collider = b, point = origin + d * near, distance = near };
+					hitInfo = new RaycastHit { collider = b };
 				}
 			}
 			return hit;
@@ -106,29 +89,14 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Shader shader;
-		public Color color = Color.white;
-		Material() { }
-		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-		public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
+		public Material(Shader shader) { this.shader = shader; }
 	}
 
-	/// <summary>Draws nothing; holds its material (material gives this renderer its own copy, as Unity does).</summary>
+	/// <summary>Draws nothing; holds its own material, a "Standard" one made on first use.</summary>
 	public class Renderer : Component
 	{
-		Material _shared, _own;
-		public bool enabled = true;
-		public Material sharedMaterial { get { return _shared; } set { _shared = value; _own = null; } }
-		public Material material
-		{
-			get
-			{
-				if (_own == null) _shared = _own = _shared != null ? new Material(_shared) { name = _shared.name + " (Instance)" } : new Material(Shader.Find("Standard"));
-				return _own;
-			}
-			set { _shared = _own = value; }
-		}
-		public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
-		internal override void Cloned() { _own = null; }
+		Material _material;
+		public Material material { get { return _material ?? (_material = new Material(Shader.Find("Standard"))); } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -158,26 +126,19 @@ namespace UnityEngine
 		double started;
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		public bool isPlaying { get { return playing && live && (loop || clip == null || EngineHost.unscaled - started < clip.length); } }
 		public void Play() { playing = true; started = EngineHost.unscaled; }
 		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 		internal override void Live(bool on) { if (!on) playing = false; else if (playOnAwake && clip != null) Play(); }
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
-	}
 
 	public class Canvas : Behaviour { }
 
-	/// <summary>Alpha, interactable and raycast blocking for a UI subtree.</summary>
+	/// <summary>Interactable and raycast blocking for a UI subtree.</summary>
 	public class CanvasGroup : Behaviour
 	{
-		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+		public bool interactable = true, blocksRaycasts = true;
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; } = (float)EngineHost.StepLength;
 		public static float timeScale { get; set; } = 1f;
 		public static float unscaledDeltaTime { get { return (float)EngineHost.StepLength; } }
-		public static float realtimeSinceStartup { get { return (float)EngineHost.unscaled; } }
 	}
 
 	public enum KeyCode
@@ -31,9 +30,7 @@ namespace UnityEngine
 		static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static bool held, wentDown, wentUp, isDown, isUp;
 		public static Vector3 mousePosition { get; private set; }
-		public static int touchCount { get { return 0; } }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && isDown; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && isUp; }
@@ -71,15 +68,11 @@ namespace UnityEngine
 		public static int height { get { return 720; } }
 	}
 
-	public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-
 	/// <summary>Level loads through the host's scene table (done at the end of the frame), quit, URLs.</summary>
 	public static class Application
 	{
 		public static int loadedLevel { get { return EngineHost.loadedLevel; } }
 		public static string loadedLevelName { get { return EngineHost.loadedLevelName; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static void LoadLevel(string name) { EngineHost.RequestLoad(name); }
 		public static void LoadLevel(int index)
 		{
@@ -98,7 +91,6 @@ namespace UnityEngine
 		public static void Log(object message) { Write(message); }
 		public static void LogWarning(object message) { Write(message); }
 		public static void LogError(object message) { Write(message); }
-		public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args)); }
 		public static void LogException(Exception e)
 		{
 			string[] stack = (e.StackTrace ?? "").Split('\n').Where(l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_") && !l.Contains("UnityEngine.EngineHost.")).ToArray();
@@ -106,21 +98,17 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Saved int/float/string values, kept as a JSON text file at EngineHost.PlayerPrefsPath.</summary>
+	/// <summary>Saved int/string values, kept as a JSON text file at EngineHost.PlayerPrefsPath.</summary>
 	public static class PlayerPrefs
 	{
-		class Store { public Dictionary<string, int> i { get; set; } = new Dictionary<string, int>(); public Dictionary<string, float> f { get; set; } = new Dictionary<string, float>(); public Dictionary<string, string> s { get; set; } = new Dictionary<string, string>(); }
+		class Store { public Dictionary<string, int> i { get; set; } = new Dictionary<string, int>(); public Dictionary<string, string> s { get; set; } = new Dictionary<string, string>(); }
 		static Store store = new Store();
 		static PlayerPrefs() { Load(); }
-		public static bool HasKey(string key) { return store.i.ContainsKey(key) || store.f.ContainsKey(key) || store.s.ContainsKey(key); }
+		public static bool HasKey(string key) { return store.i.ContainsKey(key) || store.s.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { int v; return store.i.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { float v; return store.f.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { string v; return store.s.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { DeleteKey(key); store.i[key] = value; }
-		public static void SetFloat(string key, float value) { DeleteKey(key); store.f[key] = value; }
-		public static void SetString(string key, string value) { DeleteKey(key); store.s[key] = value ?? ""; }
-		public static void DeleteKey(string key) { store.i.Remove(key); store.f.Remove(key); store.s.Remove(key); }
-		public static void DeleteAll() { store = new Store(); }
+		public static void SetInt(string key, int value) { store.s.Remove(key); store.i[key] = value; }
+		public static void SetString(string key, string value) { store.i.Remove(key); store.s[key] = value ?? ""; }
 
 		public static void Save()
 		{
@@ -144,10 +132,9 @@ namespace UnityEngine
 		byte[] data;
 		internal TextAsset(byte[] bytes, string name) { data = bytes; this.name = name; }
 		public string text { get { return WWW.Decode(data); } }
-		public byte[] bytes { get { return data; } }
 	}
 
-	/// <summary>Resources.Load: .json/.txt/.bytes files under EngineHost.ResourcesRoot as TextAssets, else the host's prefab table.</summary>
+	/// <summary>Resources.Load: .json files under EngineHost.ResourcesRoot as TextAssets, else the host's prefab table.</summary>
 	public static class Resources
 	{
 		internal static readonly Dictionary<string, TextAsset> cache = new Dictionary<string, TextAsset>();
@@ -155,19 +142,16 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			foreach (string ext in new[] { ".json", ".txt", ".bytes" })
-			{
-				string file = Path.Combine(EngineHost.ResourcesRoot, path + ext);
-				TextAsset t;
-				if (!cache.TryGetValue(file, out t) && File.Exists(file)) cache[file] = t = new TextAsset(File.ReadAllBytes(file), Path.GetFileName(path));
-				if (t != null && systemTypeInstance.IsInstanceOfType(t)) return t;
-			}
+			string file = Path.Combine(EngineHost.ResourcesRoot, path + ".json");
+			TextAsset t;
+			if (!cache.TryGetValue(file, out t) && File.Exists(file)) cache[file] = t = new TextAsset(File.ReadAllBytes(file), Path.GetFileName(path));
+			if (t != null && systemTypeInstance.IsInstanceOfType(t)) return t;
 			Object o = EngineHost.Prefab(path);
 			return o != null && systemTypeInstance.IsInstanceOfType(o) ? o : null;
 		}
 	}
 
-	/// <summary>A download: http(s) URLs read files under EngineHost.ServerRoot/HOST/PATH; done on the next frame.</summary>
+	/// <summary>A download: an http URL reads the file under EngineHost.ServerRoot/HOST/PATH; done on the next frame.</summary>
 	public class WWW : IDisposable
 	{
 		readonly int frame;
@@ -179,21 +163,14 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			frame = EngineHost.frameCount;
-			try
-			{
-				Uri u = new Uri(url, UriKind.RelativeOrAbsolute);
-				file = !u.IsAbsoluteUri ? url : u.Scheme == "http" || u.Scheme == "https"
-					? Path.Combine(EngineHost.ServerRoot, u.Host, Uri.UnescapeDataString(u.AbsolutePath).TrimStart('/')) : u.LocalPath;
-			}
-			catch (UriFormatException) { }
-			if (file != null && File.Exists(file)) data = File.ReadAllBytes(file);
+			Uri u = new Uri(url);
+			file = Path.Combine(EngineHost.ServerRoot, u.Host, Uri.UnescapeDataString(u.AbsolutePath).TrimStart('/'));
+			if (File.Exists(file)) data = File.ReadAllBytes(file);
 			else { data = new byte[0]; error = "404 Not Found"; }
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 		public bool isDone { get { return EngineHost.frameCount > frame; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public byte[] bytes { get { return data; } }
 		public string text { get { return Decode(data); } }
 		public AssetBundle assetBundle { get { return error != null ? null : bundle ?? (bundle = new AssetBundle(Path.GetFileName(file))); } }
 		public void Dispose() { }
@@ -214,9 +191,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Advertisements
 {
-	/// <summary>Unity Ads, never initialized in the stand-in.</summary>
-	public static class Advertisement
-	{
-		public static bool isInitialized { get { return false; } }
-	}
+	/// <summary>Unity Ads; the game only names its namespace.</summary>
+	public static class Advertisement { }
 }

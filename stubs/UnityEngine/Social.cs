@@ -39,7 +39,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface ILocalUser { string userName { get; } bool authenticated { get; } void Authenticate(Action<bool> callback); }
+	public interface ILocalUser { bool authenticated { get; } void Authenticate(Action<bool> callback); }
 	public interface ISocialPlatform { ILocalUser localUser { get; } }
 
 	/// <summary>The local platform and its user.</summary>
@@ -47,7 +47,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		public ILocalUser localUser { get { return this; } }
 		public bool authenticated { get; private set; }
-		public string userName { get { return authenticated ? "Player" : ""; } }
 		public void Authenticate(Action<bool> callback) { authenticated = true; if (callback != null) callback(true); }
 	}
 }

@@ -16,8 +16,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
 	}
 
@@ -25,8 +23,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
 	}
 }
@@ -51,15 +47,9 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public class BaseEventData
+	public class PointerEventData
 	{
-		public BaseEventData(EventSystem eventSystem) { }
-	}
-
-	public class PointerEventData : BaseEventData
-	{
-		public Vector2 position;
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public PointerEventData(EventSystem eventSystem) { }
 	}
 
 	public interface IEventSystemHandler { }
@@ -75,45 +65,35 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
-	public abstract class MaskableGraphic : Graphic { }
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		Sprite _override;
 		float _fill = 1f;
 		public Sprite sprite;
-		public Type type;
 		public Sprite overrideSprite { get { return _override != null ? _override : sprite; } set { _override = value; } }
 		public float fillAmount { get { return _fill; } set { _fill = Mathf.Clamp01(value); } }
 	}
 
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
-	/// <summary>Base of controls: interactable unless a parent CanvasGroup forbids it.</summary>
+	/// <summary>Base of controls: interactable unless an enabled CanvasGroup on it or a parent forbids it.</summary>
 	[RequireComponent(typeof(RectTransform))]
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
 		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+		public Image image { get { return targetGraphic as Image; } }
 
 		public bool IsInteractable()
 		{
 			for (Transform t = transform; t != null; t = t.parent)
 				foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-				{
-					if (!g.enabled) continue;
-					if (!g.interactable) return false;
-					if (g.ignoreParentGroups) return interactable;
-				}
+					if (g.enabled && !g.interactable) return false;
 			return interactable;
 		}
 
@@ -140,7 +120,6 @@ namespace UnityEngine.UI
 		public class ToggleEvent : UnityEvent<bool> { }
 		bool _on;
 		public ToggleEvent onValueChanged = new ToggleEvent();
-		public Graphic graphic;
 		public bool isOn { get { return _on; } set { if (_on == value) return; _on = value; onValueChanged.Invoke(value); } }
 		/// <summary>Stand-in: a click by the host (flips isOn); returns whether it fired.</summary>
 		public bool Press() { return Click(() => isOn = !isOn); }
@@ -160,31 +139,14 @@ namespace UnityEngine.UI
 				if (_value == value) return;
 				_value = value;
 				onValueChanged.Invoke(value);
-				foreach (ScrollRect s in Object.FindObjectsOfType<ScrollRect>())
-					if (s.horizontalScrollbar == this) s.onValueChanged.Invoke(new Vector2(value, 0f));
 			}
 		}
 	}
 
-	/// <summary>Scrolls content; with a horizontal scrollbar, its value is the horizontal position.</summary>
+	/// <summary>Holds its horizontal scrollbar; the scrollbar's value is the horizontal position.</summary>
 	public class ScrollRect : UIBehaviour
 	{
-		public class ScrollRectEvent : UnityEvent<Vector2> { }
-		float _h;
-		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-		public RectTransform content;
 		public Scrollbar horizontalScrollbar;
-		public float horizontalNormalizedPosition
-		{
-			get { return horizontalScrollbar != null ? horizontalScrollbar.value : _h; }
-			set
-			{
-				if (horizontalScrollbar != null) { horizontalScrollbar.value = value; return; }
-				if (_h == value) return;
-				_h = value;
-				onValueChanged.Invoke(new Vector2(value, 0f));
-			}
-		}
 	}
 
 	public class Shadow : UIBehaviour

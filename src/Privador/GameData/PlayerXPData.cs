@@ -26,21 +26,17 @@ namespace Privador.GameData
 		}
 
 		/// <summary>
-		/// Reads a saved record over the start levels; pairs missing or unreadable keep them.
+		/// Reads a record saved by ToString.
 		/// </summary>
-		public static PlayerXPData Parse(string saved, int[] startLevels)
+		public static PlayerXPData Parse(string saved)
 		{
-			PlayerXPData data = new PlayerXPData(startLevels);
 			string[] pairs = saved.Split('|');
-			for (int i = 0; i < pairs.Length && i < data.levels.Length; i++)
+			PlayerXPData data = new PlayerXPData(new int[pairs.Length]);
+			for (int i = 0; i < pairs.Length; i++)
 			{
 				string[] vals = pairs[i].Split('_');
-				int level, points;
-				if (vals.Length == 2 && int.TryParse(vals[0], out level) && int.TryParse(vals[1], out points))
-				{
-					data.levels[i] = level;
-					data.xp[i] = points;
-				}
+				data.levels[i] = int.Parse(vals[0]);
+				data.xp[i] = int.Parse(vals[1]);
 			}
 			return data;
 		}

@@ -70,10 +70,10 @@ namespace Privador
 			return Animator && Animator.GetCurrentAnimatorStateInfo(0).IsName(stateName);
 		}
 
-		/// <summary>Length in seconds of the attack's state in this fighter's controller.</summary>
+		/// <summary>Length in seconds of the attack's clip (named like the attack) in this fighter's controller.</summary>
 		public float GetAttackLength(AttackType attackType)
 		{
-			return Animator.runtimeAnimatorController.states.Find(s => s.name == attackType.ToString()).length;
+			return System.Array.Find(Animator.runtimeAnimatorController.animationClips, c => c.name == attackType.ToString()).length;
 		}
 		#endregion
 	}

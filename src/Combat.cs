@@ -112,10 +112,11 @@ namespace Privador
 			else if (_pressing && Input.GetMouseButton(0))
 			{
 				_pressTime += Time.deltaTime;
-				if (!_blockByHold && _pressTime >= holdTime && Moved() <= swipeDistance)
+				// Once held long enough, the press blocks whenever the fighter can (after a hit, say).
+				if (_pressTime >= holdTime && (_blockByHold || Moved() <= swipeDistance))
 				{
 					_blockByHold = true;
-					StartBlock();
+					if (Player.CurrentState != PlayerStates.Block) StartBlock();
 				}
 			}
 

@@ -288,9 +288,7 @@ case "Loc2Lock":
 		locationImages[yesEventLevelIndex].GetComponent<Image>().sprite = enabledSprites[yesEventLevelIndex];
 		locationImages[yesEventLevelIndex].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
 		ShowFightButtonLvlSel();
-		// Downloads the scene at the current scroll index, not necessarily the location just
-		// bought.
-		scenes[_currentSceneIndex].StartDownload();
+		scenes[yesEventLevelIndex].StartDownload();
 		CheckAchievements();
 	}
 

@@ -80,9 +80,7 @@ public class TournamentScreen : UIScreen {
 
         }
 
-        // This overrides the tutorial lock above: the button ends up depending only on having the
-        // 500-coin fee.
-        fightButton.GetComponent<Button>().interactable = SingleTon<GameManager>.Instance.HasEnoughCoins(500);
+        fightButton.GetComponent<Button>().interactable = SaveManager.GetBool("TutorialDone") && SingleTon<GameManager>.Instance.HasEnoughCoins(500);
         soundButton.isOn = SingleTon<AudioManager>.Instance.MuteMusic;
 
     }

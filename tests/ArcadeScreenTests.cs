@@ -92,9 +92,9 @@ public class ArcadeScreenTests : HostTest
 	public void BuyingALocationDownloadsItAndMakesItPlayable()
 	{
 		SaveManager.SetInt("TotalCoins", 8000);
-		Run("click Btn_Arcade", "scroll 0.25", "click Loc2Lock");
+		Run("click Btn_Arcade", "scroll 0.5", "click Loc2Lock");
 		Assert.Contains("Would you like to continue to purchase this location?", Run("show"));
-		string shown = Shown(Run("click Yes", "wait 0.5", "show"));
+		string shown = Shown(Run("click Yes", "wait 0.5", "scroll 0.25", "show"));
 		Assert.Equal(500, SaveManager.GetInt("TotalCoins"));
 		Assert.Equal("1_1_0_0_1", SaveManager.GetString("UnlockedLevels"));
 		Assert.True(Logged("Downloading BoxingZone from http://games.example/brothersGame/boxingzone.unity3d"));

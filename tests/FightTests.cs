@@ -87,6 +87,17 @@ public class FightTests : HostTest
 	}
 
 	[Fact]
+	public void AHoldBegunWhileHitBlocksOnceTheHitIsOver()
+	{
+		Fight();
+		for (int i = 0; i < 40 && P1.CurrentState != PlayerStates.Hit; i++)
+			Run("wait 0.05");
+		int before = Log.Count;
+		Run("hold 4");
+		Assert.Contains(Log.Skip(before), l => l.StartsWith("Player1 blocks"));
+	}
+
+	[Fact]
 	public void TheAIAttacksOnItsOwnAndHealthBarsFall()
 	{
 		Fight();

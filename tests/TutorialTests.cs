@@ -53,11 +53,13 @@ public class TutorialTests : HostTest
 	[Fact]
 	public void TournamentIsLockedWithItsPopupUntilTutorialDone()
 	{
+		SaveManager.SetInt("TotalCoins", 600);
 		string shown = Run("click Btn_Tournament", "show");
 		Assert.Contains("Message: Finish one Arcade fight to enter Tournament.", shown);
 		Assert.Contains("button Fight \"FIGHT\" (not interactable)", shown);
-		Run("click No", "tap Monty");
+		Run("click No", "tap Monty", "click Fight");
 		Assert.Equal(Players.David, SingleTon<GameManager>.Instance.player1);
+		Assert.Equal(600, SaveManager.GetInt("TotalCoins"));
 
 		SaveManager.SetBool("TutorialDone", true);
 		SaveManager.SetInt("TotalCoins", 500);

@@ -16,6 +16,14 @@ namespace UnityEngine
 			states.Add(s);
 			return s;
 		}
+
+		/// <summary>The clips the states play, each named like its state and as long as it.</summary>
+		public AnimationClip[] animationClips { get { return states.Select(s => new AnimationClip { name = s.name, length = s.length }).ToArray(); } }
+	}
+
+	public class AnimationClip : Object
+	{
+		public float length { get; internal set; }
 	}
 
 	/// <summary>A state: its length, whether it holds (else back to states[0] after length), the parameter values that select it, its behaviours.</summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using Privador.GameConsts.Enums;
 
 namespace Privador
@@ -20,10 +19,6 @@ namespace Privador
 		#endregion
 
 		#region privateVars
-		// Live fighters in the order they were created, so the newest opponent can be found while
-		// an old one is still waiting to be destroyed.
-		static readonly List<Player> _livePlayers = new List<Player>();
-
 		PlayerStates _currentState = PlayerStates.None;
 		bool _leftIdle;
 		Health _health;
@@ -48,16 +43,6 @@ namespace Privador
 		#endregion
 
 		#region Unity Methods
-		void Awake()
-		{
-			_livePlayers.Add(this);
-		}
-
-		void OnDestroy()
-		{
-			_livePlayers.Remove(this);
-		}
-
 		void Update()
 		{
 			// States that the animator leaves on its own (hit, grapple) end here once the
@@ -116,14 +101,7 @@ namespace Privador
 		/// <summary>The newest live fighter of the other side.</summary>
 		Player FindOpponent()
 		{
-			Player found = null;
-			_livePlayers.RemoveAll(p => p == null);
-			foreach (Player p in _livePlayers)
-			{
-				if (p != this && p.playerType != playerType && p.playerType != PlayerType.None)
-					found = p;
-			}
-			return found;
+			return SingleTon<GameManager>.Instance.GetPlayer(playerType == PlayerType.Player1 ? PlayerType.Player2 : PlayerType.Player1);
 		}
 		#endregion
 

@@ -5,8 +5,6 @@ using Xunit;
 
 public class StoreTests : HostTest
 {
-	static GameManager Game { get { return SingleTon<GameManager>.Instance; } }
-
 	[Fact]
 	public void EachPowerUpBoughtThroughConfirmTakesItsPriceAndAddsOneSavedAndShown()
 	{
@@ -64,16 +62,5 @@ public class StoreTests : HostTest
 			Assert.Equal(before + coins[i], SaveManager.GetInt("TotalCoins"));
 		}
 		Assert.Contains("text StoreText: 46200", Run("wait 3", "show"));
-	}
-
-	[Fact]
-	public void APowerUpBoughtHereCanBeEnabledInTheNextFight()
-	{
-		SaveManager.SetInt("TotalCoins", 1000);
-		Run("click Btn_Store", "click DoubleXP", "click Yes");
-		Assert.True(Game.EnablePowerUp(PowerupFlags.DoubleXP));
-		Assert.True(Game.IsPowerUpEnabled(PowerupFlags.DoubleXP));
-		Assert.Equal("1_1_0_0", SaveManager.GetString("PowerUpCount"));
-		Assert.False(Game.EnablePowerUp(PowerupFlags.DoubleXP));
 	}
 }

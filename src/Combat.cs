@@ -116,7 +116,7 @@ namespace Privador
 				if (_pressTime >= holdTime && (_blockByHold || Moved() <= swipeDistance))
 				{
 					_blockByHold = true;
-					if (Player.CurrentState != PlayerStates.Block) StartBlock();
+					StartBlock();
 				}
 			}
 

@@ -106,7 +106,7 @@ public static class MainMenuScene
 			img.gameObject.AddComponent<SceneDownloader>().sceneID = locations[i];
 			ls.locationImages[i] = img;
 			ls.enabledSprites[i] = Sprite(locations[i] + "Enabled");
-			if (i >= 1 && i <= 3) Button(img.gameObject, "Loc" + (i + 1) + "Lock", new[] { 7500, 15000, 30000 }[i - 1].ToString());
+			if (i >= 1) Button(img.gameObject, "Loc" + (i + 1) + "Lock", new[] { 7500, 15000, 30000, 100 }[i - 1].ToString());
 		}
 		scroll.horizontalScrollbar = Add<Scrollbar>(sel, "Scrollbar");
 		scroll.horizontalScrollbar.onValueChanged.AddListener(v => ls.OnValueChanged());

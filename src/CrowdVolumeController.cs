@@ -48,9 +48,9 @@ public class CrowdVolumeController : MonoBehaviour
 	
 	IEnumerator BoostCrowdVolume( float to, float waitTime )
 	{
-		if( _audioSource && _audioSource.enabled )
+		if( !_audioSource || !_audioSource.enabled )
 		{
-			yield return null;
+			yield break;
 		}
 		
 		_isVolumeChanging	= true;

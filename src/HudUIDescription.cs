@@ -97,7 +97,7 @@ public class HudUIDescription : SingleTon<HudUIDescription> {
 		// As a child of the last-sibling overlay, the element draws above the rest of this UI.
 		uiObject.transform.SetParent(uiToLoad.transform);
 		
-		Text descriptionText = transform.Find("UIDescription(Clone)/Image/Text").GetComponent<Text>();
+		Text descriptionText = uiToLoad.transform.Find("Image/Text").GetComponent<Text>();
 		descriptionText.text  = description;
 
 		_currentAction = action; 
@@ -115,12 +115,14 @@ public class HudUIDescription : SingleTon<HudUIDescription> {
 	public void Close() {
 		
 		// Invoke any action if we have for this popd up
-		if (_currentAction != null) {
-			// The action runs before the element is put back, and only once.
-			_currentAction.Invoke();
-			_currentAction = null;
-		}
+		UnityAction action = _currentAction;
+		_currentAction = null;
 		RevertUIPosition ();
+		if (action != null) {
+			// The action runs after the element is put back, and only once, so it may highlight
+			// another element.
+			action.Invoke();
+		}
 
 
 	}

@@ -366,6 +366,11 @@ case "Loc2Lock":
 			locationImages[3].GetComponent<Image>().sprite = enabledSprites[3];
 			locationImages[3].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
 		}
+		if (IsLocationBaught(Scenes.Ring) && loc5Lock.activeSelf) {
+			loc5Lock.SetActive(false);
+			locationImages[4].GetComponent<Image>().sprite = enabledSprites[4];
+			locationImages[4].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
+		}
 	}
 
 	public bool player1Enabled = false;

@@ -19,7 +19,7 @@ public class LocationManager: SingleTon<LocationManager>
 	public List<Scenes> GetRandomLocationsExcept(int count, Scenes sceneToExclude = Scenes.NONE)
 	{
 		if(count == 0)
-			return null;
+			return new List<Scenes>();
 
 		List<Scenes> scenes = new List<Scenes>();
 		List<Scenes> availableLocations = new List<Scenes>();
@@ -34,13 +34,12 @@ public class LocationManager: SingleTon<LocationManager>
 
 		for(int i = 0; i <  count; i++)
 		{
-			// If count exceeds the number of available scenes, num is decremented once. With 2
-			// available and count 3, the indices used are 0, 1, 1. A count more than one past the
-			// available number still indexes out of range, and a count of 0 returns null rather
-			// than an empty list.
+			// If count exceeds the number of available scenes, the last one repeats. With 2
+			// available and count 4, the indices used are 0, 1, 1, 1. A count of 0 returns an
+			// empty list.
 			int num = i;
 			if(num > availableLocations.Count - 1)
-				num--;
+				num = availableLocations.Count - 1;
 			scenes.Add(availableLocations[num]);
 		}
 		

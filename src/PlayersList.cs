@@ -82,7 +82,7 @@ public class PlayersList : SingleTon<PlayersList>
 		if(mustIncludePlayer == Players.None)
 		{
 			//if player is not explicitly mentioned...
-			List<Players> allPlayers = totalPlayers;
+			List<Players> allPlayers = new List<Players>(totalPlayers);
 			allPlayers.Shuffle ();
 			for(int i = 0; i < count; i++)
 			{

@@ -126,12 +126,15 @@ public class TournamentFixureUI : UIScreen {
                 {
                     winnerTextBG.SetActive(true);
                     // players[0] is taken as the winner; the prize of 750 coins is only paid when
-                    // it is the human's fighter.
+                    // it is the human's fighter, and only on the first fill of the winner.
                     if (players[0] == SingleTon<GameManager>.Instance.player1)
                     {
                         winnerText.text = "You have won the Tournament.....";
-                        Debug.LogWarning("Added Coins");
-                        SingleTon<GameManager>.Instance.AddCoins(750);                        
+                        if (!_isTournamentFinished)
+                        {
+                            Debug.LogWarning("Added Coins");
+                            SingleTon<GameManager>.Instance.AddCoins(750);
+                        }
                     }
                     else
                         winnerText.text = GetPlayerName(players[0]) + " won the tournament....";

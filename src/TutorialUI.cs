@@ -36,7 +36,10 @@ public class TutorialUI : MonoBehaviour
             _bgImage.enabled = !string.IsNullOrEmpty(text);
 
         if (_bgImage && _bgImage.enabled)
+        {
+            StopAllCoroutines();
             StartCoroutine("PopMessage", 2.0f);
+        }
     }
 
     IEnumerator PopMessage(float duration)

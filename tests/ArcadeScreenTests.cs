@@ -82,7 +82,9 @@ public class ArcadeScreenTests : HostTest
 	{
 		Run("click Btn_Arcade", "scroll 1");
 		Assert.Equal(Scenes.Ring, Game.SceneToLoad);
-		Assert.Contains("button Fight \"FIGHT\" (not interactable)", Run("scroll 0.25", "show"));
+		string shown = Run("scroll 0.25", "show");
+		Assert.Contains("button Fight \"FIGHT\" (not interactable)", shown);
+		Assert.DoesNotContain("Loc5Lock", shown);
 		Assert.Equal(Scenes.Ring, Game.SceneToLoad);
 		Run("scroll 0");
 		Assert.Equal(Scenes.Warehouse, Game.SceneToLoad);

@@ -174,7 +174,8 @@ public class FightTests : HostTest
 		Run("wait 0.5");
 		Assert.Contains("fills whenever you get hit", Run("show"));
 		Assert.Equal(0f, Time.timeScale);
-		Run("click Close");
+		// Closed in the same frame as the hit that shows the next one, before the old overlay is gone.
+		SingleTon<HudUIDescription>.Instance.Close();
 		Assert.Equal(1f, Time.timeScale);
 		P1.Health.TakeDamage(500, P2);
 		Run("wait 0.5");

@@ -31,6 +31,11 @@ public class MainMenuTests : HostTest
 		Assert.Equal(UIEnums.UIScreenID.Tournament, Screen);
 		Run("key Escape", "click No", "key Escape", "click No");
 		Assert.Equal(UIEnums.UIScreenID.MainMenu, Screen);
+
+		// Back from the arcade, reopened after the tournament, leaves the menu first in a longer history.
+		Run("click Btn_Arcade", "click Btn_Tournament", "click No", "click Btn_Arcade", "key Escape", "click No", "key Escape", "click No");
+		Assert.Equal(UIEnums.UIScreenID.MainMenu, Screen);
+		Assert.False(Logged("Exception"));
 	}
 
 	[Fact]

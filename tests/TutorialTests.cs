@@ -18,7 +18,7 @@ public class TutorialTests : HostTest
 	public void FirstArcadeFightTeachesEachMoveUntilTutorialDone()
 	{
 		Assert.Contains("Power-ups you own are shown here", StartFirstFight());
-		Run("click Close", "wait 4");
+		Run("click Close", "wait 6");
 		string[][] steps =
 		{
 			new[] { "tap" }, new[] { "swipe" }, new[] { "tap", "tap" }, new[] { "swipe", "swipe" },

@@ -48,7 +48,7 @@ namespace  Privador.UI
                 Button local = button;
                 button.onClick.AddListener(() => OnClick(local));
             }
-            Toggle[] toggles = GetComponentsInChildren<Toggle>();
+            Toggle[] toggles = GetComponentsInChildren<Toggle>(true);
             foreach (Toggle toggle in toggles)
             {
                 Toggle local = toggle;

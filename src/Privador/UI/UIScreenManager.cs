@@ -157,8 +157,9 @@ namespace Privador.UI
         {
             int screenIndex = 0;
             UIEnums.UIScreenID currentScreenID = currentScreen;
-            // With one history entry or none, back always leads to MainMenu.
-            if (_previousScreens.Count <= 1)
+            // With one history entry or none, or none before the current screen, back always
+            // leads to MainMenu.
+            if (_previousScreens.Count <= 1 || _previousScreens.IndexOf (currentScreenID) == 0)
             {
                 GoToScreen (UIEnums.UIScreenID.MainMenu);
                 _previousScreens.Remove (currentScreenID);

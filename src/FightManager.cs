@@ -62,7 +62,7 @@ public class FightManager : SingleTon<FightManager>
 		if (HUD.Instance == null)
 			return;
 		HUD.Instance.IsTimerBelowTen = seconds < 10;
-		HUD.Instance.UpateFightTimer(seconds.ToString());
+		HUD.Instance.UpdateFightTimer(seconds.ToString());
 	}
 
 	/// <summary>Health told us a fighter is down: the other one takes the round.</summary>

@@ -7,7 +7,7 @@ public class GrappleCompleteVictim : StateMachineBehaviour {
     public float[] SM_PFXTime;
     private bool[] SM_PFXdone;
 
-    int _iterotor;
+    int _hitIndex;
 
     Player _player;
     int _damageVal;
@@ -22,7 +22,7 @@ public class GrappleCompleteVictim : StateMachineBehaviour {
             SM_PFXdone[i] = false;
         }
 
-        _iterotor = 0;
+        _hitIndex = 0;
 
         _player = animator.gameObject.GetComponent<Player>();
         // Integer division splits the target's special damage evenly over the hits and drops the
@@ -34,14 +34,14 @@ public class GrappleCompleteVictim : StateMachineBehaviour {
     // OnStateUpdate is called before OnStateUpdate is called on any state inside this state machine
     override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        if (_iterotor < SM_PFXTime.Length)
+        if (_hitIndex < SM_PFXTime.Length)
         {
             // Only the current index is tested, so hits fire in array order and at most one per
             // update.
-            if (stateInfo.normalizedTime >= SM_PFXTime[_iterotor]  && ! SM_PFXdone[_iterotor])
+            if (stateInfo.normalizedTime >= SM_PFXTime[_hitIndex]  && ! SM_PFXdone[_hitIndex])
             {
                 // The final hit gets the stronger shake and the punch sound.
-                if (_iterotor + 1 == SM_PFXTime.Length)
+                if (_hitIndex + 1 == SM_PFXTime.Length)
                 {
                     Camera.main.transform.GetOrAddComponent<CameraShake>().Shake(0.1f, 0.1f);
                     SingleTon<AudioManager>.Instance.Play(SingleTon<LevelAudioHolder>.Instance.GetPunchSFX(), animator.transform, true);
@@ -51,7 +51,7 @@ public class GrappleCompleteVictim : StateMachineBehaviour {
                     Camera.main.transform.GetOrAddComponent<CameraShake>().Shake(0.03f, 0.05f);
                     SingleTon<AudioManager>.Instance.Play(SingleTon<LevelAudioHolder>.Instance.GetKickSFX(), animator.transform, true);
                 }
-                _player.Health.DoDamageSpecailAttack(_damageVal);
+                _player.Health.DoDamageSpecialAttack(_damageVal);
                 GameObject spine = animator.transform.FindChildGameObject("Spine", true);
                 if (spine == null)
                 {
@@ -61,8 +61,8 @@ public class GrappleCompleteVictim : StateMachineBehaviour {
                 {
                     var trails = Instantiate(Resources.Load("Particles/Punch3_fx") as GameObject, spine.transform.position, Quaternion.identity) as GameObject;
                 }
-                SM_PFXdone[_iterotor] = true;
-                _iterotor++;
+                SM_PFXdone[_hitIndex] = true;
+                _hitIndex++;
             }
         }
 

@@ -66,7 +66,7 @@ namespace Privador
 		/// <summary>
 		/// One hit of a special move (GrappleCompleteVictim): no block, the grapple keeps playing.
 		/// </summary>
-		public void DoDamageSpecailAttack(int damage)
+		public void DoDamageSpecialAttack(int damage)
 		{
 			if (IsDead || damage <= 0)
 				return;

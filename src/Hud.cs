@@ -178,7 +178,7 @@ public class HUD : UIScreen {
 	/// text must parse as a whole number of seconds or int.Parse throws. Example: "75" gives mins
 	/// 1, tens 1, units 5.
 	/// </summary>
-	public void UpateFightTimer(string text)
+	public void UpdateFightTimer(string text)
 	{
 		// fightTimer needs at least three entries: [0] units of seconds, [1] tens of seconds, [2]
 		// minutes.

@@ -29,13 +29,13 @@ public class HudUIDescription : SingleTon<HudUIDescription> {
 	}
 	public void HighLightElement(GameObject element)
 	{
-		GameObject uiTolight = Initialize (element);
-		HighLightElementWithDescription (uiTolight, Vector3.zero, string.Empty);
+		GameObject uiToLight = Initialize (element);
+		HighLightElementWithDescription (uiToLight, Vector3.zero, string.Empty);
 	}
 	public void HighLightElement(GameObject element, string description, UnityAction action)
    {
-		 GameObject uiTolight = Initialize (element);
-		 HighLightElementWithDescription (uiTolight,Vector3.zero, description, action);
+		 GameObject uiToLight = Initialize (element);
+		 HighLightElementWithDescription (uiToLight,Vector3.zero, description, action);
 	}
 
 
@@ -88,7 +88,7 @@ public class HudUIDescription : SingleTon<HudUIDescription> {
 		uiToLoad.transform.SetParent(transform);
 		uiToLoad.transform.SetAsLastSibling();
 
-		UIUtil.SetPivotAndAnhors (uiToLoad.GetComponent<RectTransform> (), new Vector2 (0.5f, 0.5f), Vector2.zero, Vector2.one);
+		UIUtil.SetPivotAndAnchors (uiToLoad.GetComponent<RectTransform> (), new Vector2 (0.5f, 0.5f), Vector2.zero, Vector2.one);
 		// With anchors spanning zero to one, a zero size makes the overlay fill this object.
 		uiToLoad.GetComponent<RectTransform>().sizeDelta = new Vector2(0,0);
 		uiToLoad.transform.localScale = Vector3.one;

@@ -61,12 +61,12 @@ public class LevelManager : SingleTon<LevelManager>
 			break;
 
 		default:
-			TournamentManager.Instance._playersInTournamenet = null;
+			TournamentManager.Instance._playersInTournament = null;
 			HUD.Instance.ShowTournamentFixure(true);
 			break;
 		}
 
-		QTButtonManager.QuickTimeOutput += QTSucessOrFail;
+		QTButtonManager.QuickTimeOutput += QTSuccessOrFail;
 
 		LevelAudio levelAudio = FindObjectOfType(typeof(LevelAudio)) as LevelAudio;
 		if(levelAudio == null)
@@ -92,7 +92,7 @@ public class LevelManager : SingleTon<LevelManager>
 
 	void OnDestroy()
 	{
-		QTButtonManager.QuickTimeOutput -= QTSucessOrFail;
+		QTButtonManager.QuickTimeOutput -= QTSuccessOrFail;
 	}
 
 	#region LoadPlayers
@@ -295,7 +295,7 @@ public class LevelManager : SingleTon<LevelManager>
 	#region Victory FIGHT State
 
 	/// <summary>
-	/// Show the Victory Tex and send the camera to looser and stop chracter....
+	/// Show the Victory Text and send the camera to loser and stop character....
 	/// </summary>
 	/// <param name="winner">Winner.</param>
 	public void ShowFightWinner(Winner winner)
@@ -316,7 +316,7 @@ public class LevelManager : SingleTon<LevelManager>
 		string str = string.Empty;
 		var state = GameOverState.None;
 
-		Transform playerWon = null, looser = null;
+		Transform playerWon = null, loser = null;
 
 		switch(winner)
 		{
@@ -324,14 +324,14 @@ public class LevelManager : SingleTon<LevelManager>
 			str = "YOU WON THE FIGHT!";
 			state = GameOverState.ArcadeWon;
 			playerWon = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player1).transform;
-			looser = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player2).transform;
+			loser = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player2).transform;
 			break;
 
 		case Winner.Player2:
 			str = "YOU HAVE LOST THE FIGHT!";
 			state = GameOverState.ArcadeMatchLost;
 			playerWon = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player2).transform;
-			looser = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player1).transform;
+			loser = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player1).transform;
 			break;
 			
 
@@ -339,14 +339,14 @@ public class LevelManager : SingleTon<LevelManager>
 			str = "THIS FIGHT IS A DRAW!";
 			state = GameOverState.ArcadeDraw;
 			playerWon = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player1).transform;
-			looser = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player2).transform;
+			loser = SingleTon<GameManager>.Instance.GetPlayerGO(PlayerType.Player2).transform;
 			break;
 		}
 		
 		yield return StartCoroutine(Gratification.Instance.LevelUpText (str));	
 		// The loser is hidden after the text, and the camera then focuses on playerWon. In a draw,
 		// Player1 counts as playerWon.
-		looser.gameObject.SetActive(false);
+		loser.gameObject.SetActive(false);
 
 		CameraManager.Instance.SetPlayerWonState(playerWon);
 		HUD.Instance.ShowGameOver(state);
@@ -394,7 +394,7 @@ public class LevelManager : SingleTon<LevelManager>
 	public void DeploySpecialMove()
 	{
 		// A QTButtonManager is spawned from Resources. Its QuickTimeOutput event, subscribed in
-		// Start, reports the result to QTSucessOrFail.
+		// Start, reports the result to QTSuccessOrFail.
 		Instantiate(Resources.Load("ButtonPrefab/QTButtonManager", 
 		                           typeof(GameObject)), Vector3.zero, Quaternion.identity);
 
@@ -402,7 +402,7 @@ public class LevelManager : SingleTon<LevelManager>
 		_player2.ChangeState(PlayerStates.SpecialMoveWait);
 	}
 
-	private void QTSucessOrFail(bool isSuccess)
+	private void QTSuccessOrFail(bool isSuccess)
 	{
 		//if success..
 		if(isSuccess)

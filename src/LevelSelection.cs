@@ -292,7 +292,7 @@ case "Loc2Lock":
 		CheckAchievements();
 	}
 
-	private bool IsAllLocationsBaught()
+	private bool IsAllLocationsBought()
 	{
 		// All bought means no "0" flag remains anywhere in the string.
 		return (!SaveManager.GetString("UnlockedLevels").Contains("0"));    	
@@ -301,7 +301,7 @@ case "Loc2Lock":
 	private void CheckAchievements()
 	{
 		SingleTon<AchievementTracker>.Instance.TrackAchievement("Training Grounds", false);
-		if(IsAllLocationsBaught())
+		if(IsAllLocationsBought())
 		{
 			SingleTon<AchievementTracker>.Instance.TrackAchievement("World Tour", false);
 		}
@@ -312,7 +312,7 @@ case "Loc2Lock":
 		
 	}
 
-	public bool IsLocationBaught(Scenes location)
+	public bool IsLocationBought(Scenes location)
 	{
 		bool val = false;
 		string[] levels = SaveManager.GetString("UnlockedLevels").Split('_');
@@ -350,23 +350,23 @@ case "Loc2Lock":
 
 	public void CheckLevelsLockedOnEnable()
 	{
-		if(IsLocationBaught(Scenes.BoxingZone) && loc2Lock.activeSelf)
+		if(IsLocationBought(Scenes.BoxingZone) && loc2Lock.activeSelf)
 		{
 			loc2Lock.SetActive(false);
 			locationImages[1].GetComponent<Image>().sprite = enabledSprites[1];
 			locationImages[1].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
 		}
-		if (IsLocationBaught(Scenes.Street) && loc3Lock.activeSelf) {
+		if (IsLocationBought(Scenes.Street) && loc3Lock.activeSelf) {
 			loc3Lock.SetActive(false);
 			locationImages[2].GetComponent<Image>().sprite = enabledSprites[2];
 			locationImages[2].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
 		}
-		if (IsLocationBaught(Scenes.Dockyard) && loc4Lock.activeSelf) {
+		if (IsLocationBought(Scenes.Dockyard) && loc4Lock.activeSelf) {
 			loc4Lock.SetActive(false);
 			locationImages[3].GetComponent<Image>().sprite = enabledSprites[3];
 			locationImages[3].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
 		}
-		if (IsLocationBaught(Scenes.Ring) && loc5Lock.activeSelf) {
+		if (IsLocationBought(Scenes.Ring) && loc5Lock.activeSelf) {
 			loc5Lock.SetActive(false);
 			locationImages[4].GetComponent<Image>().sprite = enabledSprites[4];
 			locationImages[4].GetComponent<Image>().color = new Color(1f,1f,1f,1f);

@@ -165,7 +165,7 @@ public class MainMenu : MonoBehaviour
 	        }
 	    }
 	    // Runs every frame so the label follows sign-in state changed anywhere else.
-	    SetGPGSButtnText();
+	    SetGPGSButtonText();
 	}
 
     private void QuitYesEvent()
@@ -256,7 +256,7 @@ public class MainMenu : MonoBehaviour
             case "GoogleSignIn":
                 PrivadorPlugin.PrivadorGPGS.GetInstance().actionToPerform = PrivadorPlugin.PrivadorGPGS.ActionToPerform.None;
                 Debug.Log("worked");
-                // The branch is chosen from the label text, which SetGPGSButtnText rewrites each
+                // The branch is chosen from the label text, which SetGPGSButtonText rewrites each
                 // frame from localUser.authenticated.
                 if (googleText.text == "Sign In")
                 {
@@ -271,7 +271,7 @@ public class MainMenu : MonoBehaviour
         }
     }
 
-    public void SetGPGSButtnText()
+    public void SetGPGSButtonText()
     {
         googleText.text = Social.Active.localUser.authenticated == false ? "Sign In" : "Sign Out";
     }

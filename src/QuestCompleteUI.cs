@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class QuestCompleteUI : MonoBehaviour
 {
     private static QuestCompleteUI _instance;
-    public static QuestCompleteUI Instace
+    public static QuestCompleteUI Instance
     {
         // A hidden panel has not woken yet.
         get { return UIUtil.FindUI(ref _instance); }

@@ -29,7 +29,7 @@ public class SceneDownloader : MonoBehaviour
 
 	private bool IsBought
 	{
-		get { return LevelSelection.GetInstance().IsLocationBaught(sceneID); }
+		get { return LevelSelection.GetInstance().IsLocationBought(sceneID); }
 	}
 
 	void Start()

@@ -18,7 +18,7 @@ public class SpecialMoveButton : MonoBehaviour {
     public float percentageOfHPrequired = 0.5f;
     public float buttonDisableTime = 5.0f;
 
-    private float _damageAquired;
+    private float _damageAcquired;
     private float _requiredDamage; // acquired damage to fill the progress filler
     private float _timer;
     private bool _displayedSpecialbarInfo = false;
@@ -101,14 +101,14 @@ public class SpecialMoveButton : MonoBehaviour {
             ShowInfo(progressFiller.transform.parent.gameObject, "Special move meter which is under health bar fills whenever you get hit.", false);
             SingleTon<GameManager>.Instance.SetSpecialMoveInfo("Meter", true);
         }
-         _damageAquired += damage;
+         _damageAcquired += damage;
         // Each hit adds its share of the threshold, e.g. 50 damage against 500 required adds 0.1
         // to fillAmount.
         float fillVal = (damage * 1.0f) / _requiredDamage;
         progressFiller.fillAmount += fillVal;
         StartCoroutine("Blink", 0.2f);
 
-        if (_damageAquired >= _requiredDamage && !spMoveButton.interactable)
+        if (_damageAcquired >= _requiredDamage && !spMoveButton.interactable)
         {
             // The bar is emptied once full; damage past the threshold is not carried over.
             progressFiller.fillAmount = 0.0f;
@@ -188,7 +188,7 @@ public class SpecialMoveButton : MonoBehaviour {
         progressFiller.fillAmount = 0.0f;
         spMoveDisableTimer.text = "00";
         _timer = buttonDisableTime;
-        _damageAquired = 0.0f;
+        _damageAcquired = 0.0f;
         SetRequiredDamage();
         spMoveDisableTimer.transform.parent.gameObject.SetActive(false);
         buttonSetup.SetActive(false);

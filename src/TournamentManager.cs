@@ -15,7 +15,7 @@ public class TournamentManager : SingleTon<TournamentManager>
 		FinalMatch = 4,
 	}
 
-	public List<GameConsts.Enums.Players> _playersInTournamenet;
+	public List<GameConsts.Enums.Players> _playersInTournament;
 	private bool _isTournamentFixureDisplayed;
 
 
@@ -23,16 +23,16 @@ public class TournamentManager : SingleTon<TournamentManager>
 
 	private void Start()
 	{
-		_playersInTournamenet = SingleTon<PlayersList>.Instance.GetRandomPlayers( 8, SingleTon<GameManager>.Instance.player1);
+		_playersInTournament = SingleTon<PlayersList>.Instance.GetRandomPlayers( 8, SingleTon<GameManager>.Instance.player1);
 
 		if( SingleTon<GameManager>.Instance.tournamentFixure.Count == 0 )
 		{
-			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournamenet );
+			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournament );
 		}
 		else
 		{
 			_tournamentRoundIndex 		= SingleTon<GameManager>.Instance.tournamentFixure.Keys.Last();
-			_playersInTournamenet		= SingleTon<GameManager>.Instance.tournamentFixure.Values.Last();
+			_playersInTournament		= SingleTon<GameManager>.Instance.tournamentFixure.Values.Last();
 		}
 	}
 
@@ -55,8 +55,8 @@ public class TournamentManager : SingleTon<TournamentManager>
 
 	public void StartTournament()
 	{
-		SingleTon<GameManager>.Instance.player1 = _playersInTournamenet[0];
-		SingleTon<GameManager>.Instance.player2 = _playersInTournamenet[1];
+		SingleTon<GameManager>.Instance.player1 = _playersInTournament[0];
+		SingleTon<GameManager>.Instance.player2 = _playersInTournament[1];
 		
 		SingleTon<LevelManager>.Instance.StartGame();
 		
@@ -78,13 +78,13 @@ public class TournamentManager : SingleTon<TournamentManager>
 		}
 	
 	
-		_playersInTournamenet = GetUpdatedPlayersList();
+		_playersInTournament = GetUpdatedPlayersList();
 
 		_tournamentRoundIndex ++;
 
 		if( _tournamentRoundIndex >= 4 )
 		{
-			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournamenet );
+			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournament );
 
 			SingleTon<QuestManager>.Instance.DoneQuestEvent( GameConsts.Enums.QuestEventType.TournamentWin );
 			HUD.Instance.ShowGameOver(GameConsts.Enums.GameOverState.TournamentWon);
@@ -93,7 +93,7 @@ public class TournamentManager : SingleTon<TournamentManager>
 		}
 		else
 		{
-			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournamenet );
+			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournament );
 			
 			CameraManager.Instance.SetPlayerWonState(GameManager.Instance.GetPlayerGO(GameConsts.Enums.PlayerType.Player1).transform);
 			HUD.Instance.ShowGameOver(GameConsts.Enums.GameOverState.TournamentMatchWon);
@@ -104,11 +104,11 @@ public class TournamentManager : SingleTon<TournamentManager>
 	{
 			while( _tournamentRoundIndex < 4 )
 			{
-			_playersInTournamenet = GetUpdatedPlayersList( false );
+			_playersInTournament = GetUpdatedPlayersList( false );
 			
 			_tournamentRoundIndex ++;
 			
-			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournamenet );
+			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournament );
 			
 			}
 	}
@@ -117,9 +117,9 @@ public class TournamentManager : SingleTon<TournamentManager>
 	{
 		List<GameConsts.Enums.Players>	playersList		= new List<GameConsts.Enums.Players>();
 		
-		for( int i = 0; i < _playersInTournamenet.Count-1;i ++, i++ )
+		for( int i = 0; i < _playersInTournament.Count-1;i ++, i++ )
 		{
-			playersList.Add( GetRandomWinner( _playersInTournamenet[i], _playersInTournamenet[i+1] ) );
+			playersList.Add( GetRandomWinner( _playersInTournament[i], _playersInTournament[i+1] ) );
 		}
 
 		if( isPlayerWon )
@@ -128,13 +128,13 @@ public class TournamentManager : SingleTon<TournamentManager>
 		}
 		else
 		{
-			if( _playersInTournamenet[0] == SingleTon<GameManager>.Instance.player1 )
+			if( _playersInTournament[0] == SingleTon<GameManager>.Instance.player1 )
 			{
-				playersList[0]				= _playersInTournamenet[1];
+				playersList[0]				= _playersInTournament[1];
 			}
 			else
 			{
-				playersList[0]				= GetRandomWinner( _playersInTournamenet[0], _playersInTournamenet[1] );
+				playersList[0]				= GetRandomWinner( _playersInTournament[0], _playersInTournament[1] );
 			}
 		}
 

@@ -48,9 +48,9 @@ public class TournamentScreen : UIScreen {
         coinsText = transform.Find("Panel/CoinsText/TournamentText").GetComponent<Text>();
         coinsText.text = SaveManager.GetInt("TotalCoins").ToString();
 
-        foreach (var charecter in tournamentPlayers)
+        foreach (var character in tournamentPlayers)
         {
-            charecter.SetToIdle(true);
+            character.SetToIdle(true);
         }
 
         // After the screen has been hidden once, the previous shaders are reapplied before the

@@ -3,7 +3,7 @@ using Privador.UI;
 
 public static class UIUtil
 {
-    public static void SetPivotAndAnhors(RectTransform rectTransform, Vector2 pivot, Vector2 anchorMin, Vector2 anchorMax)
+    public static void SetPivotAndAnchors(RectTransform rectTransform, Vector2 pivot, Vector2 anchorMin, Vector2 anchorMax)
     {
         rectTransform.pivot = pivot;
         rectTransform.anchorMin = anchorMin;

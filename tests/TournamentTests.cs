@@ -45,7 +45,7 @@ public class TournamentTests : HostTest
 			for (int i = 0; i < 60 && !SingleTon<FightManager>.Instance.IsRoundActive; i++)
 				Run("click Close", "tap", "wait 0.5");
 			Run("click Close");
-			Game.GetPlayer(loser).Health.DoDamageSpecailAttack(100000);
+			Game.GetPlayer(loser).Health.DoDamageSpecialAttack(100000);
 		}
 		for (int i = 0; i < 40 && Screen != UIEnums.UIScreenID.GameOver; i++)
 			Run("click Close", "wait 0.5");

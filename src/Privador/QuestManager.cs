@@ -14,7 +14,7 @@ namespace Privador
 		private JSONNode		_questData;
 	
 		public bool 			IsQuestDataAvailable{get;private set;}
-		public int				currnetQuestID		= -1;
+		public int				currentQuestID		= -1;
 
 		public Quest			currentQuest		= new Quest();
 		
@@ -28,12 +28,12 @@ namespace Privador
 		{
 			if(!SaveManager.HasKey("CurrnetQuestID"))
 			{
-				currnetQuestID	= 0;
-				SaveManager.SetInt( "CurrnetQuestID", currnetQuestID );
+				currentQuestID	= 0;
+				SaveManager.SetInt( "CurrnetQuestID", currentQuestID );
 			}
 			else
 			{
-				currnetQuestID	= SaveManager.GetInt("CurrnetQuestID");
+				currentQuestID	= SaveManager.GetInt("CurrnetQuestID");
 			}
 
 			StartCoroutine( "InitializeQuestData" );
@@ -46,7 +46,7 @@ namespace Privador
 
 			_questData			= _questData["quests"];
 
-			if( currnetQuestID >= _questData.Count || _questData.Count == 0 )
+			if( currentQuestID >= _questData.Count || _questData.Count == 0 )
 			{
 				IsQuestDataAvailable	= false;
 				return;
@@ -73,7 +73,7 @@ namespace Privador
 
 			_questData				= _questData["quests"];
 
-			if( currnetQuestID >= _questData.Count || _questData.Count == 0 )
+			if( currentQuestID >= _questData.Count || _questData.Count == 0 )
 			{
 				IsQuestDataAvailable	= false;
 				yield break;
@@ -118,14 +118,14 @@ namespace Privador
 			{
 				
 					GameManager.Instance.AddCoins(currentQuest.rewardAmount);
-					if( QuestCompleteUI.Instace )
+					if( QuestCompleteUI.Instance )
 					{
-						QuestCompleteUI.Instace.ShowQuestComplete(5f, GetCurrentQuestDescription());
+						QuestCompleteUI.Instance.ShowQuestComplete(5f, GetCurrentQuestDescription());
 					}
-					currnetQuestID++;
-					SaveManager.SetInt( "CurrnetQuestID", currnetQuestID );
+					currentQuestID++;
+					SaveManager.SetInt( "CurrnetQuestID", currentQuestID );
 					
-					if( currnetQuestID >= _questData.Count )
+					if( currentQuestID >= _questData.Count )
 					{
 						IsQuestDataAvailable	= false;
 						return;
@@ -147,7 +147,7 @@ namespace Privador
 		
 		private void InitializeCurrentQuest()
 		{
-			JSONNode quest 						= _questData[currnetQuestID];
+			JSONNode quest 						= _questData[currentQuestID];
 			currentQuest						= new Quest();
 
 			currentQuest.questID				= quest["QuestID"].AsInt;

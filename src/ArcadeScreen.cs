@@ -147,10 +147,10 @@ public class ArcadeScreen : UIScreen
 
     int GetNextIndex(int index)
     {
-        if (index == 7)
+        if (index == listOfPlayers.Length - 1)
             return 0;
         else
-            return index = index + 1;
+            return index + 1;
     }
 
     private void OnEnable()
@@ -341,31 +341,27 @@ public class ArcadeScreen : UIScreen
         switch (listOfPlayers[playerIndex])
         {
             case "Hammer":
-                int Hammer = charactersCoins[0];
-                if (SingleTon<GameManager>.Instance.HasEnoughCoins(Hammer))
+                if (SingleTon<GameManager>.Instance.HasEnoughCoins(charactersCoins[0]))
                     UIPopUpManager.Instance.ShowPopup("Would you like to buy this character?", YesEvent, NoEvent);
                 else
                     UIPopUpManager.Instance.ShowPopup("Insufficient coins", 1.0f);
                 break;
             case "Gama":
-                int Gama = charactersCoins[1];
-                if (SingleTon<GameManager>.Instance.HasEnoughCoins(Gama))
+                if (SingleTon<GameManager>.Instance.HasEnoughCoins(charactersCoins[1]))
                     UIPopUpManager.Instance.ShowPopup("Would you like to buy this character?", YesEvent, NoEvent);
                 else
                     UIPopUpManager.Instance.ShowPopup("Insufficient coins", 1.0f);
                 break;
 
             case "Ronnie":
-                int Ronnie = charactersCoins[2];
-                if (SingleTon<GameManager>.Instance.HasEnoughCoins(Ronnie))
+                if (SingleTon<GameManager>.Instance.HasEnoughCoins(charactersCoins[2]))
                     UIPopUpManager.Instance.ShowPopup("Would you like to buy this character?", YesEvent, NoEvent);
                 else
                     UIPopUpManager.Instance.ShowPopup("Insufficient coins", 1.0f);
                 break;
  
            case "Luca":
-                int Luca = charactersCoins[3];
-                if (SingleTon<GameManager>.Instance.HasEnoughCoins(Luca))
+                if (SingleTon<GameManager>.Instance.HasEnoughCoins(charactersCoins[3]))
                     UIPopUpManager.Instance.ShowPopup("Would you like to buy this character?", YesEvent, NoEvent);
                 else
                     UIPopUpManager.Instance.ShowPopup("Insufficient coins", 1.0f);
@@ -430,7 +426,7 @@ public class ArcadeScreen : UIScreen
         {
             rotPlayer1To.y += -90;
             if (player1 == 0)
-                player1 = 7;
+                player1 = listOfPlayers.Length - 1;
             else
                 player1--;
         }
@@ -823,7 +819,7 @@ public class ArcadeScreen : UIScreen
         float rate = 2.0f;
         float t = 0.0f;
         float currentAmt = stats.transform.FindChild("Image").GetComponent<Image>().fillAmount;
-        float targetAmt = System.Convert.ToSingle(val) / 10;
+        float targetAmt = System.Convert.ToSingle(val) / PlayerXPSaveSystem.maxLevel;
         while (t < 1.0f)
         {
             t += Time.deltaTime * rate;

@@ -40,7 +40,7 @@ public class CombatAnimDataFetcher : SingleTon<CombatAnimDataFetcher>
 			_parsedData		= JSON.Parse( _textFile.text );
 		}
 		
-		_isDataAvailable	= ( _parsedData == null || _parsedData.Count == 0 ) ? false : true;
+		_isDataAvailable	= !( _parsedData == null || _parsedData.Count == 0 );
 	}
 
 	public AttackAnimData GetAttackAnimData( int setID, GameConsts.Enums.AttackType attackType )

@@ -48,7 +48,7 @@ public class GameOverScreen : UIScreen {
 		switch (gameOverType) {
             case Enums.GameOverState.ArcadeMatchLost:{
                 arcadeButtons.SetActive(true);
-                resultText.GetComponent<Text>().text = "YOU LOST";
+                resultText.text = "YOU LOST";
                 changeResultTextColour(1, 0, 0);
                 // Loss and draw cases write the saved coin total into coinsText. The win cases set
                 // no text here.
@@ -63,7 +63,7 @@ public class GameOverScreen : UIScreen {
             case Enums.GameOverState.ArcadeWon:{
 			
 				arcadeButtons.SetActive(true);
-				resultText.GetComponent<Text>().text = "YOU WON";
+				resultText.text = "YOU WON";
 				changeResultTextColour(0, 0.8862745f, 0.04313726f);
 				SingleTon<AchievementTracker>.Instance.TrackAchievement("Maiden", false);
                 SingleTon<GameManager>.Instance.AddCoins(100);
@@ -81,7 +81,7 @@ public class GameOverScreen : UIScreen {
 				break;}
 			case Enums.GameOverState.ArcadeDraw:{
 				arcadeButtons.SetActive(true);
-				resultText.GetComponent<Text>().text = "DRAW!";
+				resultText.text = "DRAW!";
 				changeResultTextColour(1, 0.9647059f, 0);
 				coinsText.text = SaveManager.GetInt("TotalCoins").ToString();
 				arcadePlayed = SaveManager.GetInt ("ArcadePlayed");
@@ -95,14 +95,14 @@ public class GameOverScreen : UIScreen {
             case Enums.GameOverState.TournamentWon: {
 				tournamentButtons.SetActive(true);
 				forfeit.SetActive(false);
-				resultText.GetComponent<Text>().text = "MATCH WON!";
+				resultText.text = "MATCH WON!";
 				changeResultTextColour(0, 0.8862745f, 0.04313726f);
                 SingleTon<GameManager>.Instance.AddCoins(250);
 				break;}
 			case Enums.GameOverState.TournamentLost:{
 				tournamentButtons.SetActive(true);
 				forfeit.SetActive(false);
-				resultText.GetComponent<Text>().text = "MATCH LOST!";
+				resultText.text = "MATCH LOST!";
 				changeResultTextColour(1, 0, 0);
 				coinsText.text = SaveManager.GetInt("TotalCoins").ToString();
 				tournamentPlayed = SaveManager.GetInt ("TournamentPlayed");
@@ -114,7 +114,7 @@ public class GameOverScreen : UIScreen {
 			case Enums.GameOverState.TournamentMatchWon:{
 			
 				tournamentButtons.SetActive(true);
-				resultText.GetComponent<Text>().text = "MATCH WON";
+				resultText.text = "MATCH WON";
 				changeResultTextColour(0, 0.8862745f, 0.04313726f);
 				SingleTon<AchievementTracker>.Instance.TrackAchievement("Maiden", false);
 				SingleTon<GameManager>.Instance.AddCoins(250);
@@ -147,7 +147,7 @@ public class GameOverScreen : UIScreen {
 
 	void changeResultTextColour(float r, float g, float b){
 		Color color = new Color (r, g, b);
-		resultText.GetComponent<Text>().color = color;
+		resultText.color = color;
 	}
 
 	/// <summary>

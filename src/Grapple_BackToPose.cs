@@ -14,7 +14,7 @@ public class Grapple_BackToPose : StateMachineBehaviour {
     {
         
         
-        Privador.Player player = animator.GetComponent<Privador.Player>();
+        Player player = animator.GetComponent<Player>();
         if(player != null) {
             // Only Player1 counts, and _exitCalled limits it to one count per state entry;
             // OnStateEnter re-arms it.

@@ -285,8 +285,8 @@ case "Loc2Lock":
 		yesEventlockButton.SetActive(false);
 		SetLocation(yesEventLocation);
 		SingleTon<GameManager>.Instance.AddCoins(-yesEventlocationValue);
-		locationImages[yesEventLevelIndex].GetComponent<Image>().sprite = enabledSprites[yesEventLevelIndex];
-		locationImages[yesEventLevelIndex].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
+		locationImages[yesEventLevelIndex].sprite = enabledSprites[yesEventLevelIndex];
+		locationImages[yesEventLevelIndex].color = new Color(1f,1f,1f,1f);
 		ShowFightButtonLvlSel();
 		scenes[yesEventLevelIndex].StartDownload();
 		CheckAchievements();
@@ -314,11 +314,9 @@ case "Loc2Lock":
 
 	public bool IsLocationBought(Scenes location)
 	{
-		bool val = false;
 		string[] levels = SaveManager.GetString("UnlockedLevels").Split('_');
 		// Throws if location is past the stored flags or a flag is not an integer.
-		val = Convert.ToBoolean(int.Parse(levels[(int)location]));
-		return val;
+		return Convert.ToBoolean(int.Parse(levels[(int)location]));
 	}
 
 	public int GetTotalLocationsUnlocked()
@@ -353,23 +351,23 @@ case "Loc2Lock":
 		if(IsLocationBought(Scenes.BoxingZone) && loc2Lock.activeSelf)
 		{
 			loc2Lock.SetActive(false);
-			locationImages[1].GetComponent<Image>().sprite = enabledSprites[1];
-			locationImages[1].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
+			locationImages[1].sprite = enabledSprites[1];
+			locationImages[1].color = new Color(1f,1f,1f,1f);
 		}
 		if (IsLocationBought(Scenes.Street) && loc3Lock.activeSelf) {
 			loc3Lock.SetActive(false);
-			locationImages[2].GetComponent<Image>().sprite = enabledSprites[2];
-			locationImages[2].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
+			locationImages[2].sprite = enabledSprites[2];
+			locationImages[2].color = new Color(1f,1f,1f,1f);
 		}
 		if (IsLocationBought(Scenes.Dockyard) && loc4Lock.activeSelf) {
 			loc4Lock.SetActive(false);
-			locationImages[3].GetComponent<Image>().sprite = enabledSprites[3];
-			locationImages[3].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
+			locationImages[3].sprite = enabledSprites[3];
+			locationImages[3].color = new Color(1f,1f,1f,1f);
 		}
 		if (IsLocationBought(Scenes.Ring) && loc5Lock.activeSelf) {
 			loc5Lock.SetActive(false);
-			locationImages[4].GetComponent<Image>().sprite = enabledSprites[4];
-			locationImages[4].GetComponent<Image>().color = new Color(1f,1f,1f,1f);
+			locationImages[4].sprite = enabledSprites[4];
+			locationImages[4].color = new Color(1f,1f,1f,1f);
 		}
 	}
 

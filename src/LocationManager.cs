@@ -48,10 +48,9 @@ public class LocationManager: SingleTon<LocationManager>
 
 	public List<Scenes> GetTournamentLocations(int noOfRounds = 3)
 	{
-		List<Scenes> locations = new List<Scenes>();
 		// The Ring is excluded from the random picks and appended last, so a tournament always
 		// ends in the Ring. For example, 3 rounds gives 2 random locations plus the Ring.
-		locations = GetRandomLocationsExcept(noOfRounds - 1, Scenes.Ring);
+		List<Scenes> locations = GetRandomLocationsExcept(noOfRounds - 1, Scenes.Ring);
 		locations.Add(Scenes.Ring);
 
 		return locations;

@@ -212,7 +212,6 @@ public class StoreScreen : UIScreen, IPointerDownHandler
     /// </summary>
     public void ConfirmBuy(string productId)
     {
-        int currentOC = SingleTon<GameManager>.Instance.GetAvailableCoins();
         switch (productId)
         {
             case "com.privador.brothersthegame.pack1":

@@ -19,7 +19,7 @@ public class TournamentManager : SingleTon<TournamentManager>
 	private bool _isTournamentFixureDisplayed;
 
 
-	int _tournamentRoundIndex = 1;
+	int _tournamentRoundIndex = (int)RoundID.Round1;
 
 	private void Start()
 	{
@@ -82,7 +82,7 @@ public class TournamentManager : SingleTon<TournamentManager>
 
 		_tournamentRoundIndex ++;
 
-		if( _tournamentRoundIndex >= 4 )
+		if( _tournamentRoundIndex >= (int)RoundID.FinalMatch )
 		{
 			SingleTon<GameManager>.Instance.tournamentFixure.Add( _tournamentRoundIndex, _playersInTournament );
 
@@ -102,7 +102,7 @@ public class TournamentManager : SingleTon<TournamentManager>
 
 	private void AutoFinishTournament()
 	{
-			while( _tournamentRoundIndex < 4 )
+			while( _tournamentRoundIndex < (int)RoundID.FinalMatch )
 			{
 			_playersInTournament = GetUpdatedPlayersList( false );
 			

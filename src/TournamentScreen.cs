@@ -39,7 +39,7 @@ public class TournamentScreen : UIScreen {
         // Each time the screen opens the choice resets to David, who is the first child model,
         // index 0.
         SingleTon<GameManager>.Instance.player1 = Players.David;
-        fightButton.GetComponent<Button>().interactable = true;
+        fightButton.interactable = true;
         DisplayStats(player1Stats, Players.David);
         DisplayStats(player2Stats, Players.Monty);
 
@@ -75,19 +75,19 @@ public class TournamentScreen : UIScreen {
 
         if (!SaveManager.GetBool("TutorialDone"))
         {
-            fightButton.GetComponent<Button>().interactable = false;
+            fightButton.interactable = false;
             UIPopUpManager.Instance.ShowPopup("Finish one Arcade fight to enter Tournament.", () => MainMenu.Instance.OnClick(MainMenu.Instance.menuButtons[0]));
 
         }
 
-        fightButton.GetComponent<Button>().interactable = SaveManager.GetBool("TutorialDone") && SingleTon<GameManager>.Instance.HasEnoughCoins(500);
+        fightButton.interactable = SaveManager.GetBool("TutorialDone") && SingleTon<GameManager>.Instance.HasEnoughCoins(500);
         soundButton.isOn = SingleTon<AudioManager>.Instance.MuteMusic;
 
     }
 
     void EnableFightButton()
     {
-        fightButton.GetComponent<Button>().interactable = SingleTon<GameManager>.Instance.HasEnoughCoins(500);
+        fightButton.interactable = SingleTon<GameManager>.Instance.HasEnoughCoins(500);
     }
 
 
@@ -120,7 +120,7 @@ public class TournamentScreen : UIScreen {
                         if (SingleTon<GameManager>.Instance.player1 == Players.Monty)
                         {
                             SingleTon<GameManager>.Instance.player1 = Players.David;
-                            fightButton.GetComponent<Button>().interactable = true;
+                            fightButton.interactable = true;
 
                             SetShader(0, playerShader, tournamnetModels);
                             SetShader(1, sideShader, tournamnetModels);
@@ -130,7 +130,7 @@ public class TournamentScreen : UIScreen {
                         if (SingleTon<GameManager>.Instance.player1 == Players.David)
                         {
                             SingleTon<GameManager>.Instance.player1 = Players.Monty;
-                            fightButton.GetComponent<Button>().interactable = true;
+                            fightButton.interactable = true;
 
                             SetShader(1, playerShader, tournamnetModels);
                             SetShader(0, sideShader, tournamnetModels);
@@ -142,7 +142,7 @@ public class TournamentScreen : UIScreen {
             }
             // Re-evaluated after every click so a selection never enables Fight without the entry
             // fee.
-            fightButton.GetComponent<Button>().interactable = SingleTon<GameManager>.Instance.HasEnoughCoins(500);
+            fightButton.interactable = SingleTon<GameManager>.Instance.HasEnoughCoins(500);
         }
 
     }
@@ -205,9 +205,9 @@ public class TournamentScreen : UIScreen {
     {
         // Expects each model child to have Body_geo, Gloves_geo and Short_geo under
         // Model/Model/Geometry. Using .material gives each renderer its own material instance.
-        Renderer bodyRenderer = player.transform.GetChild(playerNum).gameObject.transform.FindChild("Model/Model/Geometry/Body_geo").GetComponent<Renderer>();
-        Renderer glovesRenderer = player.transform.GetChild(playerNum).gameObject.transform.FindChild("Model/Model/Geometry/Gloves_geo").GetComponent<Renderer>();
-        Renderer shortsRenderer = player.transform.GetChild(playerNum).gameObject.transform.FindChild("Model/Model/Geometry/Short_geo").GetComponent<Renderer>();
+        Renderer bodyRenderer = player.transform.GetChild(playerNum).FindChild("Model/Model/Geometry/Body_geo").GetComponent<Renderer>();
+        Renderer glovesRenderer = player.transform.GetChild(playerNum).FindChild("Model/Model/Geometry/Gloves_geo").GetComponent<Renderer>();
+        Renderer shortsRenderer = player.transform.GetChild(playerNum).FindChild("Model/Model/Geometry/Short_geo").GetComponent<Renderer>();
 
         bodyRenderer.material.shader = shaderApplied;
         glovesRenderer.material.shader = shaderApplied;
@@ -232,9 +232,8 @@ public class TournamentScreen : UIScreen {
         float rate = 2.0f;
         float t = 0.0f;
         float currentAmt = stats.transform.FindChild("Image").GetComponent<Image>().fillAmount;
-        float targetAmt;
         // Stats are on a 0 to 10 scale, so a value of 7 fills the bar to 0.7.
-        targetAmt = System.Convert.ToSingle(val) / 10.0f;
+        float targetAmt = System.Convert.ToSingle(val) / PlayerXPSaveSystem.maxLevel;
         while (t < 1.0f)
         {
             // A rate of 2 finishes the animation in about half a second.

@@ -63,8 +63,8 @@ namespace  Privador.UI
             {
                 if (animator == null)
                 {
-                    animator = gameObject.AddComponent<Animator>() as Animator;
-                    RuntimeAnimatorController runtime = (RuntimeAnimatorController)Resources.Load("Animations/DefaultUIScreenAnimator") as RuntimeAnimatorController;
+                    animator = gameObject.AddComponent<Animator>();
+                    RuntimeAnimatorController runtime = (RuntimeAnimatorController)Resources.Load("Animations/DefaultUIScreenAnimator");
                     animator.runtimeAnimatorController = runtime;
                 }
             }
@@ -77,10 +77,10 @@ namespace  Privador.UI
             }
             // After Awake a CanvasGroup is always present, because Update and SetInteractable
             // depend on it.
-            canvasGroup = GetComponent<CanvasGroup>() as CanvasGroup;
+            canvasGroup = GetComponent<CanvasGroup>();
             if (canvasGroup == null)
             {
-                canvasGroup = gameObject.AddComponent<CanvasGroup>() as CanvasGroup;
+                canvasGroup = gameObject.AddComponent<CanvasGroup>();
             }
         }
 

@@ -130,12 +130,12 @@ public class ArcadeScreen : UIScreen
         Debug.Log("rit to"+rotPlayer1To);
         player1Selected = listOfPlayers[player1];  // this piece of code assigns player name according to index on screen
         player2Selected = listOfPlayers[player2];
-        SetShader(playerShader, firstPlayerChars[player1].gameObject); // this is sets the shader for the current player and neuron
+        SetShader(playerShader, firstPlayerChars[player1].gameObject); // this sets the shader for the current player and the one beside it
         SetShader(sideShader, firstPlayerChars[GetNextIndex(player1)].gameObject);
         SetShader(playerShader, secondPlayerChars[player2].gameObject);
         SetShader(sideShader, secondPlayerChars[GetNextIndex(player2)].gameObject);
-        EnablePlayers(player1, GetNextIndex(player1), firstPlayerChars);   // this enables neurons
-        EnablePlayers(player2, GetNextIndex(player2), secondPlayerChars);   // this enables neurons
+        EnablePlayers(player1, GetNextIndex(player1), firstPlayerChars);   // this enables the current player and the one beside it
+        EnablePlayers(player2, GetNextIndex(player2), secondPlayerChars);   // this enables the current player and the one beside it
         name1.text = listOfPlayers[player1]; // this is to change labels
         name2.text = listOfPlayers[player2];
         DisplayStats(player1Stats, player1);

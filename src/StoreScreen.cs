@@ -82,10 +82,10 @@ public class StoreScreen : UIScreen, IPointerDownHandler
         ChangeText(totalCoins, SaveManager.GetInt("TotalCoins").ToString());
         // The split must give at least displayText.Length segments. The default "1_1_0_0" gives
         // four.
-        string[] powerupsArrcount = SaveManager.GetString("PowerUpCount").Split('_');
+        string[] powerUpCounts = SaveManager.GetString("PowerUpCount").Split('_');
         for (int i = 0; i < displayText.Length; i++)
         {
-            displayText[i].text = powerupsArrcount[i];
+            displayText[i].text = powerUpCounts[i];
         }
 
         //for android 

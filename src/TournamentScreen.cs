@@ -214,14 +214,14 @@ public class TournamentScreen : UIScreen {
         shortsRenderer.material.shader = shaderApplied;
     }
 
-    private void DisplayStats(GameObject playerStats, Players playerType)
+    private void DisplayStats(GameObject playerStats, Players player)
     {
         for (int i = 0; i < playerStats.transform.childCount; i++)
         {
             GameObject statsBar = playerStats.transform.GetChild(i).gameObject;
             // Abilities are numbered from 1, so child i shows ability i+1, and the value is read
             // as its first string.
-            string[] val = SingleTon<PlayerXPSaveSystem>.Instance.GetAbilityVals(playerType, (PlayerAbilities)(i + 1));
+            string[] val = SingleTon<PlayerXPSaveSystem>.Instance.GetAbilityVals(player, (PlayerAbilities)(i + 1));
             StartCoroutine(LerpStatsBar(statsBar, val[0]));
             statsBar.transform.FindChild("Text").GetComponent<Text>().text = val[0].ToString();
         }

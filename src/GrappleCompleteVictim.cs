@@ -59,7 +59,7 @@ public class GrappleCompleteVictim : StateMachineBehaviour {
                 }
                 else
                 {
-                    Instantiate(Resources.Load("Particles/Punch3_fx"), spine.transform.position, Quaternion.identity);
+                    Instantiate(Resources.Load("Particles/Punch3_fx") as GameObject, spine.transform.position, Quaternion.identity);
                 }
                 SM_PFXdone[_hitIndex] = true;
                 _hitIndex++;
